@@ -9,6 +9,8 @@ using Trimble.Ssi.Core;
 using ElleLin;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: Xamarin.Forms.ExportRenderer(typeof(ElleLin.EditField), typeof(ElleLin.EditFieldRenderer))]
+
 namespace ElleLin
 {
     class EditFieldRenderer : EntryRenderer, DLEditText.OnEditTextKeyBackListener

@@ -9,10 +9,8 @@ using ElleLin.Models;
 using Trimble.Ssi;
 using Trimble.Ssi.Connection;
 using Trimble.Ssi.DriverManagement;
-using ElleLin.Views.Touch;
 using Xamarin.Forms;
 using System.ComponentModel;
-using Xamarin.CommunityToolkit.ObjectModel;
 
 
 
@@ -301,6 +299,11 @@ namespace ElleLin.Services
             set
             {
                 _autoConnectState = value;
+                if (value == AutoConnectStates.ConnectionFailed)
+                {
+                    Thread.Sleep(LoadTimeout);
+                }
+
                 if (value == AutoConnectStates.Start ||
                     value == AutoConnectStates.ConnectionFailed)
                 {
@@ -438,7 +441,6 @@ namespace ElleLin.Services
                         // Once connected, the polling loop is cancelled and the thread dropped, so
                         // the next ConnectionLost event starts a new thread.
                         _isAutoConnectCancelled = true;
-                        _autoreconnectThread?.Abort();
                         _autoreconnectThread = null;
                     }
                 }

@@ -4,7 +4,6 @@ using Plugin.Messaging;
 using ElleLin.Models;
 using Xamarin.Forms;
 using System.Linq;
-using Xamarin.CommunityToolkit.ObjectModel;
 
 
 namespace ElleLin.Services

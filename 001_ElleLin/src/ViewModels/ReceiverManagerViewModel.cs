@@ -12,6 +12,7 @@ using ElleLin.Services;
 using ElleLin.Views;
 using Xamarin.Forms;
 using Command = Xamarin.Forms.Command;
+using SurveyState = ElleLin.Services.SurveyManager.SurveyState;
 
 namespace ElleLin.ViewModels
 {

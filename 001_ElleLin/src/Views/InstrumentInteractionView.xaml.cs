@@ -1,10 +1,7 @@
 using System.Runtime.CompilerServices;
-using ElleLin.Core;
 using ElleLin.Models;
 using Trimble.Ssi.Interfaces;
 using ElleLin.ViewModels;
-using ElleLin.LocalResources;
-using Xamarin.CommunityToolkit.UI.Views;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -1,12 +1,10 @@
 using System;
 using System.Collections.Specialized;
-using ElleLin.LevelingUtilities;
 using ElleLin.Models;
 using ElleLin.Services;
 using ElleLin.ViewModels;
 using ElleLin.Views.Utilities;
 using Trimble.Ssi.Connection;
-using ElleLin.Common;
 using System.Windows.Input;
 using System.Threading.Tasks;
 using Xamarin.Forms;

@@ -5,12 +5,20 @@ namespace ElleLin.Views
     using System;
 
 
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class Skyplot : TabbedPage
     {
-        public Skyplot()
+        /// <summary>
+        /// The group template loader of Skyplot.cs: each group's view comes from CreateSatelliteGroupTemplate.
+        /// </summary>
+        private class SatelliteGroupTemplate
         {
-            InitializeComponent();
+            internal object[] parentValues;
+            internal Skyplot root;
+
+            internal object LoadDataTemplate()
+            {
+                return root.CreateSatelliteGroupTemplate().CreateContent();
+            }
         }
 
         private DataTemplate CreateSatelliteGroupTemplate()
@@ -115,7 +123,7 @@ namespace ElleLin.Views
                 // When collapsed, the hidden list leaves the Auto-height second row empty, so only
                 // the header takes space.
                 items.SetBinding(VisualElement.IsVisibleProperty, new Binding("IsExpanded"));
-                BindableLayout.SetItemTemplate(items, CreateSatelliteItemTemplate());
+                BindableLayout.SetItemTemplate(items, new DataTemplate(CreateSatelliteItemView));
                 grid.Children.Add(items);
 
                 return grid;

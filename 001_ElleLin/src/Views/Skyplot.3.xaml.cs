@@ -5,14 +5,8 @@ using ElleLin.ViewModels;
 
 namespace ElleLin.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class Skyplot : TabbedPage
     {
-        public Skyplot()
-        {
-            InitializeComponent();
-        }
-
         private View CreateSatelliteItemView()
         {
             // May be null if "lighter_grey" is defined nowhere; the label and stack styles below
@@ -42,7 +36,7 @@ namespace ElleLin.Views
             resources.Add(labelStyle);
 
             var stackStyle = new Style(typeof(StackLayout));
-            stackStyle.Setters.Add(new Setter { Property = Layout.PaddingProperty, Value = new Thickness(5d) });
+            stackStyle.Setters.Add(new Setter { Property = Xamarin.Forms.Layout.PaddingProperty, Value = new Thickness(5d) });
             stackStyle.Setters.Add(new Setter { Property = VisualElement.BackgroundColorProperty, Value = lighterGrey });
             resources.Add(stackStyle);
 

@@ -9,13 +9,14 @@ using ElleLin.ViewModels;
 
 namespace ElleLin.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class Skyplot : TabbedPage
     {
         /// <summary>
         /// Set on every binding context change; OnDisappearing uses it to stop the update timer.
         /// </summary>
         private SkyPlotViewModel _viewModel;
+
+        private AbsoluteLayout SkyDrawLayout;
 
         public Skyplot()
         {

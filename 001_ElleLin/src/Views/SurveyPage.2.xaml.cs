@@ -4,8 +4,6 @@ namespace ElleLin.Views {
     /// <summary>
     /// SurveyPage
     /// </summary>
-    [global::Xamarin.Forms.Xaml.XamlFilePathAttribute("Views\\SurveyPage.xaml")]
-    [global::Xamarin.Forms.Xaml.XamlCompilationAttribute(global::Xamarin.Forms.Xaml.XamlCompilationOptions.Compile)]
     public partial class SurveyPage : global::Xamarin.Forms.ContentPage {
         
         /// <summary>

@@ -2,7 +2,6 @@ using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using ElleLin.ViewModels;
-using Rg.Plugins.Popup.Extensions;
 using ElleLin.Views;
 using Trimble.Ssi.Interfaces;
 

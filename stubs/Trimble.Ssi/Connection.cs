@@ -1,0 +1,71 @@
+// Stand-in for the SDK's Trimble.Ssi.Connection: connection types and states, connection parameters and
+// the communicator (the open link to a receiver; here the Android Bluetooth socket).
+using System;
+using Android.Bluetooth;
+
+namespace Trimble.Ssi.Connection
+{
+    public enum ConnectionType
+    {
+        Bluetooth
+    }
+
+    public enum ConnectionState
+    {
+        Disconnected,
+        Connecting,
+        Connected,
+        Disconnecting,
+        ConnectionLost,
+        Incompatible
+    }
+
+    public interface IConnectionParameter
+    {
+        ConnectionType ConnectionType { get; }
+    }
+
+    public interface IConnectionParameterBluetoothSocketSettings : IConnectionParameter
+    {
+        ICommunicator Communicator { get; set; }
+    }
+
+    /// <summary>
+    /// The link to a receiver. Open throws when the receiver cannot be reached.
+    /// </summary>
+    public interface ICommunicator
+    {
+        /// <summary>The receiver's address (Bluetooth: "00:11:22:33:44:55").</summary>
+        string Address { get; }
+        bool IsConnected { get; }
+        void Open();
+        void Close();
+    }
+
+    public class BluetoothCommunicator : ICommunicator
+    {
+        private readonly BluetoothSocket socket;
+
+        public BluetoothCommunicator(BluetoothSocket socket)
+        {
+            this.socket = socket ?? throw new ArgumentNullException(nameof(socket));
+        }
+
+        public string Address => socket.RemoteDevice?.Address;
+
+        public bool IsConnected => socket.IsConnected;
+
+        public void Open()
+        {
+            if (!socket.IsConnected)
+            {
+                socket.Connect();
+            }
+        }
+
+        public void Close()
+        {
+            socket.Close();
+        }
+    }
+}

@@ -1,0 +1,66 @@
+// Stand-in for Xamarin.CommunityToolkit: the TouchEffect attached properties (the host runs them on tap
+// and hold) and XCT.Init.
+using System.Windows.Input;
+using Xamarin.Forms;
+
+[assembly: XmlnsDefinition("http://xamarin.com/schemas/2020/toolkit", "Xamarin.CommunityToolkit.Effects")]
+
+namespace Xamarin.CommunityToolkit.Effects
+{
+    public static class TouchEffect
+    {
+        public static readonly BindableProperty CommandProperty =
+            BindableProperty.CreateAttached("Command", typeof(ICommand), typeof(TouchEffect), null);
+
+        public static readonly BindableProperty CommandParameterProperty =
+            BindableProperty.CreateAttached("CommandParameter", typeof(object), typeof(TouchEffect), null);
+
+        public static readonly BindableProperty LongPressCommandProperty =
+            BindableProperty.CreateAttached("LongPressCommand", typeof(ICommand), typeof(TouchEffect), null);
+
+        public static readonly BindableProperty LongPressCommandParameterProperty =
+            BindableProperty.CreateAttached("LongPressCommandParameter", typeof(object), typeof(TouchEffect), null);
+
+        public static ICommand GetCommand(BindableObject bindable) => (ICommand)bindable.GetValue(CommandProperty);
+
+        public static void SetCommand(BindableObject bindable, ICommand value) => bindable.SetValue(CommandProperty, value);
+
+        public static object GetCommandParameter(BindableObject bindable) => bindable.GetValue(CommandParameterProperty);
+
+        public static void SetCommandParameter(BindableObject bindable, object value) => bindable.SetValue(CommandParameterProperty, value);
+
+        public static ICommand GetLongPressCommand(BindableObject bindable) => (ICommand)bindable.GetValue(LongPressCommandProperty);
+
+        public static void SetLongPressCommand(BindableObject bindable, ICommand value) => bindable.SetValue(LongPressCommandProperty, value);
+
+        public static object GetLongPressCommandParameter(BindableObject bindable) => bindable.GetValue(LongPressCommandParameterProperty);
+
+        public static void SetLongPressCommandParameter(BindableObject bindable, object value) => bindable.SetValue(LongPressCommandParameterProperty, value);
+    }
+}
+
+namespace Xamarin.CommunityToolkit.Helpers
+{
+    public static class XCT
+    {
+        public static void Init()
+        {
+        }
+    }
+}
+
+namespace Xamarin.CommunityToolkit.Extensions
+{
+    /// <summary>The app imports this namespace; nothing of it is called.</summary>
+    public static class NavigationExtensions
+    {
+    }
+}
+
+namespace Xamarin.CommunityToolkit.UI.Views
+{
+    /// <summary>The app imports this namespace; nothing of it is called.</summary>
+    public static class ViewsNamespace
+    {
+    }
+}
