@@ -81,7 +81,11 @@ namespace ElleLin
             context.RegisterReceiver(discovery, filter);
             try
             {
-                Adapter.StartDiscovery();
+                if (!Adapter.StartDiscovery())
+                {
+                    yield break;
+                }
+
                 foreach (var device in found.GetConsumingEnumerable())
                 {
                     yield return device;

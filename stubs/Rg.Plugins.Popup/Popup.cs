@@ -76,11 +76,3 @@ namespace Rg.Plugins.Popup.Services
         }
     }
 }
-
-namespace Rg.Plugins.Popup.Extensions
-{
-    /// <summary>The app imports this namespace; nothing of it is called.</summary>
-    public static class PopupExtensions
-    {
-    }
-}

@@ -48,19 +48,3 @@ namespace Xamarin.CommunityToolkit.Helpers
         }
     }
 }
-
-namespace Xamarin.CommunityToolkit.Extensions
-{
-    /// <summary>The app imports this namespace; nothing of it is called.</summary>
-    public static class NavigationExtensions
-    {
-    }
-}
-
-namespace Xamarin.CommunityToolkit.UI.Views
-{
-    /// <summary>The app imports this namespace; nothing of it is called.</summary>
-    public static class ViewsNamespace
-    {
-    }
-}

@@ -100,7 +100,6 @@ namespace ElleLin.Services
         private void Apply(IReadOnlyList<ISatellite> satellites)
         {
             bool changed = false;
-            var typesBefore = Satellites.Select(s => s.Type).Distinct().ToList();
             // gone
             for (int i = Satellites.Count - 1; i >= 0; i--)
             {
@@ -134,14 +133,9 @@ namespace ElleLin.Services
                 return;
             }
             // SatelliteCountSeen is raised on every change of the satellites, not only of their number:
-            // the Skyplot's groups and cards follow it. A new constellation is raised twice, because
-            // the Skyplot adds a new group in one pass and fills it in the next.
+            // the Skyplot's groups and cards follow it.
             OnPropertyChanged(nameof(SatelliteCountUsed));
             OnPropertyChanged(nameof(SatelliteCountSeen));
-            if (Satellites.Any(s => !typesBefore.Contains(s.Type)))
-            {
-                OnPropertyChanged(nameof(SatelliteCountSeen));
-            }
         }
 
         private void OnPropertyChanged([CallerMemberName] string name = null)

@@ -194,8 +194,7 @@ namespace ElleLin.ViewModels
                         // goes in at index 1.
                         int index = SatelliteGroups.Count(x => x.Type < list.Key);
 
-                        // A new group starts empty. It is filled on the next call, since only
-                        // existing groups are updated in this pass.
+                        // A new group starts empty and is filled below like the existing ones.
                         var s = new SatelliteGroup()
                         {
                             Type = list.Key,
@@ -204,7 +203,7 @@ namespace ElleLin.ViewModels
                         };
                         SatelliteGroups.Insert(index,s);
                     }
-                    else {
+                    {
                         var satGrp = SatelliteGroups.Single(x => x.Type == list.Key);
                         int satIndex = 0;
                         // update / insert
