@@ -34,33 +34,6 @@ namespace Xamarin.Forms.Platform.Android
             if (!_hooked)
                 Host.AfterWork += Platform.Sync;
             _hooked = true;
-            MessagingCenter.Unsubscribe<Page, AlertArguments>(Platform.Subscriber, Page.AlertSignalName);
-            MessagingCenter.Unsubscribe<Page, ActionSheetArguments>(Platform.Subscriber, Page.ActionSheetSignalName);
-            MessagingCenter.Subscribe<Page, AlertArguments>(Platform.Subscriber, Page.AlertSignalName, (page, args) =>
-            {
-                var dialog = new HostDialog { Title = args.Title, Message = args.Message };
-                if (args.Accept != null)
-                    dialog.Buttons.Add(args.Accept);
-                if (args.Cancel != null)
-                    dialog.Buttons.Add(args.Cancel);
-                dialog.OnButton = i => args.SetResult(args.Accept != null && i == 0);
-                dialog.OnCancel = () => args.SetResult(false);
-                Host.ShowDialog(dialog);
-            });
-            MessagingCenter.Subscribe<Page, ActionSheetArguments>(Platform.Subscriber, Page.ActionSheetSignalName, (page, args) =>
-            {
-                var dialog = new HostDialog { Title = args.Title };
-                var buttons = new List<string>();
-                if (args.Destruction != null)
-                    buttons.Add(args.Destruction);
-                buttons.AddRange(args.Buttons ?? Enumerable.Empty<string>());
-                if (args.Cancel != null)
-                    buttons.Add(args.Cancel);
-                dialog.Buttons.AddRange(buttons);
-                dialog.OnButton = i => args.SetResult(buttons[i]);
-                dialog.OnCancel = () => args.SetResult(args.Cancel);
-                Host.ShowDialog(dialog);
-            });
         }
     }
 
@@ -153,7 +126,6 @@ namespace Xamarin.Forms.Platform.Android
     /// <summary>The pixel-less platform: keeps pages' appearing state, renderers and focus in step.</summary>
     public static class Platform
     {
-        internal static readonly object Subscriber = new object();
         static readonly ConditionalWeakTable<VisualElement, object> Attached = new ConditionalWeakTable<VisualElement, object>();
         static readonly PropertyInfo IsPlatformEnabled =
             typeof(VisualElement).GetProperty("IsPlatformEnabled", BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
