@@ -12,7 +12,7 @@ namespace ElleLin
     public static class LOG
     {
         private static readonly object Sync = new object();
-        private static string logFile;
+        private static IOsSpecific logRun;
 
         public static void d(string message) => Write("D", message);
 
@@ -26,7 +26,8 @@ namespace ElleLin
         {
             var line = $"{DateTime.Now:yyyy-MM-dd HH:mm:ss.fff} {level} {message}";
             Console.Error.WriteLine(line);
-            var storage = DependencyService.Get<IOsSpecific>()?.StorageLocation;
+            var osSpecific = DependencyService.Get<IOsSpecific>();
+            var storage = osSpecific?.StorageLocation;
             if (string.IsNullOrEmpty(storage))
             {
                 return;
@@ -37,10 +38,11 @@ namespace ElleLin
                 try
                 {
                     var file = Path.Combine(storage, "Trimble", "ElleLin", "ElleLin_Log.txt");
-                    // The first line written to a log file in this run moves the last run's log aside.
-                    if (file != logFile)
+                    // The first line written in this run (each start of the activity registers a new
+                    // IOsSpecific) moves the last run's log aside.
+                    if (osSpecific != logRun)
                     {
-                        logFile = file;
+                        logRun = osSpecific;
                         Directory.CreateDirectory(Path.GetDirectoryName(file));
                         if (File.Exists(file))
                         {

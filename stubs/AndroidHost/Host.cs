@@ -451,6 +451,9 @@ namespace AndroidHost
                     var source = (imageButton.Source as FileImageSource)?.File ?? imageButton.AutomationId ?? "image";
                     Add("[" + source + "]", () => ((IButtonController)imageButton).SendClicked());
                     return;
+                case Image image when OverlayTap(image) != null:
+                    Add("[" + ((image.Source as FileImageSource)?.File ?? image.AutomationId ?? "image") + "]", disabled ? null : OverlayTap(image));
+                    return;
                 case Entry entry:
                     var name = EntryTitle(entry) ?? entry.Placeholder ?? "";
                     var value = entry.IsPassword ? new string('*', (entry.Text ?? "").Length) : entry.Text;
@@ -593,6 +596,21 @@ namespace AndroidHost
                     return row.Tap;
             }
             return row?.Tap;
+        }
+
+        /// <summary>
+        /// An image under a tap area: a later sibling in the same grid cell with its own tap gesture takes
+        /// the touch (as it lies on top); null when there is none.
+        /// </summary>
+        static Action OverlayTap(Image image)
+        {
+            if (!(image.Parent is Grid grid))
+                return null;
+            var over = grid.Children.Skip(grid.Children.IndexOf(image) + 1).FirstOrDefault(v => v.IsVisible &&
+                Grid.GetRow(v) == Grid.GetRow(image) && Grid.GetColumn(v) == Grid.GetColumn(image) &&
+                v.GestureRecognizers.OfType<TapGestureRecognizer>().Any());
+            var gesture = over?.GestureRecognizers.OfType<TapGestureRecognizer>().First();
+            return gesture == null ? null : () => gesture.SendTapped(over);
         }
 
         static string NearbyLabel(View view)

@@ -10,11 +10,15 @@ namespace Trimble.Ssi.Connection
         Bluetooth
     }
 
+    /// <summary>
+    /// Connected is the first member, so default(ConnectionState) is Connected: the app's
+    /// ConnectingPopUp closes its popup on the default state even while a reconnect runs.
+    /// </summary>
     public enum ConnectionState
     {
+        Connected,
         Disconnected,
         Connecting,
-        Connected,
         Disconnecting,
         ConnectionLost,
         Incompatible

@@ -58,6 +58,7 @@ namespace ElleLin.Models
         {
             currentInstrument = null;
             currentInstrumentInfo = null;
+            RecentInstruments.CollectionChanged -= SaveRecentInstruments;
             RecentInstruments.Clear();
             foreach (var line in Settings.Instance.Load(RecentInstrumentsKey).Split('\n', StringSplitOptions.RemoveEmptyEntries))
             {
@@ -70,7 +71,6 @@ namespace ElleLin.Models
                 });
             }
 
-            RecentInstruments.CollectionChanged -= SaveRecentInstruments;
             RecentInstruments.CollectionChanged += SaveRecentInstruments;
             PermissionsManager = new PermissionsManager();
             SupportManager = new SupportManager();

@@ -488,12 +488,10 @@ namespace ElleLin.Services
 
         private void AddToRecentInstrumentsList(InstrumentInfo instrumentInfo)
         {
-            // Contains relies on InstrumentInfo equality; without an override, a new object for
-            // the same receiver is added again.
-            if (!AppState.RecentInstruments.Contains(instrumentInfo))
-            {
-                AppState.RecentInstruments.Add(instrumentInfo);
-            }
+            // Remove relies on InstrumentInfo equality: an earlier entry for the same receiver is
+            // replaced by this one, so the list shows it connected and newest first.
+            AppState.RecentInstruments.Remove(instrumentInfo);
+            AppState.RecentInstruments.Add(instrumentInfo);
 
             // The list is capped at 10 entries by evicting the one with the oldest
             // LastConnectedDateTime, one at a time.

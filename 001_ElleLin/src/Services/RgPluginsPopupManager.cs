@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Threading;
 using System.Threading.Tasks;
 using Rg.Plugins.Popup.Pages;
 using Rg.Plugins.Popup.Services;
@@ -11,20 +12,34 @@ namespace ElleLin.Services
     /// </summary>
     public static class RgPluginsPopupManager
     {
+        private static readonly SemaphoreSlim popGate = new SemaphoreSlim(1, 1);
+
         public static Task PushAsync(PopupPage popup)
         {
             return Device.InvokeOnMainThreadAsync(() => PopupNavigation.Instance.PushAsync(popup));
         }
 
-        public static Task PopIfAny()
+        /// <summary>
+        /// One check-and-pop at a time: the pop itself runs later on the main thread, so two callers
+        /// that both saw the same popup would otherwise pop an empty stack.
+        /// </summary>
+        public static async Task PopIfAny()
         {
-            return Device.InvokeOnMainThreadAsync(async () =>
+            await popGate.WaitAsync();
+            try
             {
-                if (PopupNavigation.Instance.PopupStack.Any())
+                await Device.InvokeOnMainThreadAsync(async () =>
                 {
-                    await PopupNavigation.Instance.PopAsync();
-                }
-            });
+                    if (PopupNavigation.Instance.PopupStack.Any())
+                    {
+                        await PopupNavigation.Instance.PopAsync();
+                    }
+                });
+            }
+            finally
+            {
+                popGate.Release();
+            }
         }
     }
 }

@@ -185,6 +185,9 @@ namespace ElleLin.ViewModels
                 // changes during the loop do not break the enumeration.
                 var btLst = Satellites.ToList().GroupBy(x => x.Type).OrderBy(x => x.Key).ToList();
 
+                foreach (var gone in SatelliteGroups.Where(g => btLst.All(l => l.Key != g.Type)).ToList())
+                    SatelliteGroups.Remove(gone);
+
                 foreach (var list in btLst)
                 {
                     if (SatelliteGroups.All(x => x.Type != list.Key))

@@ -41,7 +41,7 @@ namespace ElleLin.Views
                         if (MainNaviPage.CurrentPage is MenuFlyoutPage MenuFlyoutCurrentPage)
                         {
                             if (MenuFlyoutCurrentPage.Detail is NavigationPage CurrNavPage) {
-                                if (CurrNavPage.RootPage is ReceiverConnectPage RecvConPageInstance)
+                                if (CurrNavPage.Navigation.NavigationStack[0] is ReceiverConnectPage RecvConPageInstance)
                                 {
                                     // The connection page is already the detail root, so it is
                                     // refreshed in place rather than pushed again.

@@ -135,6 +135,7 @@ namespace Android.Bluetooth
     public class BluetoothSocket : Java.Lang.Object
     {
         bool _connected;
+        int _generation;
 
         internal BluetoothSocket(BluetoothDevice device)
         {
@@ -143,14 +144,19 @@ namespace Android.Bluetooth
 
         public BluetoothDevice RemoteDevice { get; }
 
-        /// <summary>Connected while the device is still listed in the devices file (in range).</summary>
-        public bool IsConnected => _connected && Host.BluetoothEnabled && BluetoothAdapter.IsListed(RemoteDevice.Address);
+        /// <summary>
+        /// Connected while the device is still listed in the devices file (in range). A socket of an app from
+        /// an earlier host start keeps its state: that app is gone and must not see the next one's devices.
+        /// </summary>
+        public bool IsConnected => _connected &&
+            (_generation != Host.Generation || (Host.BluetoothEnabled && BluetoothAdapter.IsListed(RemoteDevice.Address)));
 
         public void Connect()
         {
             if (!Host.BluetoothEnabled || !BluetoothAdapter.IsListed(RemoteDevice.Address))
                 throw new Java.IO.IOException("read failed, socket might closed or timeout: " + RemoteDevice.Address);
             _connected = true;
+            _generation = Host.Generation;
         }
 
         public void Close()

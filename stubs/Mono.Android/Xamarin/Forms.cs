@@ -271,6 +271,12 @@ namespace Xamarin.Forms.Platform.Android
                     Host.Popups.Remove(popup);
                     Sync();
                 }
+                else
+                {
+                    // a popup that stays open leaves the press to the page under it (its own
+                    // OnBackButtonPressed only, e.g. to cancel the work the popup shows)
+                    VisiblePages().LastOrDefault(p => !(p is NavigationPage || p is FlyoutPage || Host.Popups.Contains(p)))?.SendBackButtonPressed();
+                }
                 return;
             }
             var flyout = VisiblePages().OfType<FlyoutPage>().FirstOrDefault(f => f.IsPresented);
