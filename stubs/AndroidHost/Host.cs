@@ -7,9 +7,10 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Windows.Input;
+using Xamarin.CommunityToolkit.Effects;
 using Xamarin.Forms;
-using Xamarin.Forms.Internals;
 using Xamarin.Forms.Platform.Android;
 using Droid = Android.App.Host;
 
@@ -17,11 +18,6 @@ namespace AndroidHost
 {
     public sealed class Host : IDisposable
     {
-        static readonly string[] Settings =
-        {
-            "ELLELIN_STORAGE", "ELLELIN_BT_DEVICES", "ELLELIN_RECEIVERS", "ELLELIN_API_LEVEL", "ELLELIN_LANGUAGE", "ELLELIN_DATA",
-        };
-
         static Dictionary<string, string> _original;
         readonly List<string> _notices = new List<string>();
         readonly Dictionary<CollectionView, Dictionary<object, View>> _itemViews = new Dictionary<CollectionView, Dictionary<object, View>>();
@@ -34,8 +30,6 @@ namespace AndroidHost
         /// <summary>Sets the settings (env overrides, else the process's, else defaults under ./elleLin-run), starts the app.</summary>
         public static Host Start(IDictionary<string, string> env = null)
         {
-            if (_original == null)
-                _original = Settings.ToDictionary(s => s, Environment.GetEnvironmentVariable);
             var run = Path.GetFullPath("elleLin-run");
             var defaults = new Dictionary<string, string>
             {
@@ -46,12 +40,12 @@ namespace AndroidHost
                 ["ELLELIN_LANGUAGE"] = "de-DE",
                 ["ELLELIN_DATA"] = Path.Combine(run, "data"),
             };
-            foreach (var name in Settings)
+            _original ??= defaults.Keys.ToDictionary(name => name, Environment.GetEnvironmentVariable);
+            foreach (var name in defaults.Keys)
             {
                 string value = null;
-                if (env != null && env.TryGetValue(name, out var v) && !string.IsNullOrEmpty(v))
-                    value = v;
-                value = value ?? (string.IsNullOrEmpty(_original[name]) ? defaults[name] : _original[name]);
+                if (env == null || !env.TryGetValue(name, out value) || string.IsNullOrEmpty(value))
+                    value = string.IsNullOrEmpty(_original[name]) ? defaults[name] : _original[name];
                 Environment.SetEnvironmentVariable(name, value);
             }
             Directory.CreateDirectory(Environment.GetEnvironmentVariable("ELLELIN_STORAGE"));
@@ -137,9 +131,6 @@ namespace AndroidHost
                     case "open":
                         Droid.Run(() => Application.Current?.SendResume());
                         break;
-                    case "quit":
-                        Dispose();
-                        return "bye";
                     default:
                         error = "unknown command: " + command + " (tap TEXT, hold TEXT, type TEXT VALUE, back, menu, quit)";
                         break;
@@ -173,10 +164,10 @@ namespace AndroidHost
             return text;
         }
 
-        /// <summary>Polls the screen until it contains text; throws with the last screen otherwise.</summary>
-        public string WaitFor(string text, int timeoutMs = 15000)
+        /// <summary>Polls the screen until it contains text (at most 15 s); throws with the last screen otherwise.</summary>
+        public string WaitFor(string text)
         {
-            var end = Environment.TickCount64 + timeoutMs;
+            var end = Environment.TickCount64 + 15000;
             while (true)
             {
                 Droid.WaitIdle(100, 2000);
@@ -210,99 +201,65 @@ namespace AndroidHost
 
         // ---- commands (main thread) ----
 
+        /// <summary>The nodes whose text or AutomationId contains text: exact case first, then any case.</summary>
+        static IEnumerable<Node> Matching(List<Node> nodes, string text) =>
+            nodes.Where(n => n.Matches(text, StringComparison.Ordinal)).Concat(nodes.Where(n => n.Matches(text, StringComparison.OrdinalIgnoreCase)));
+
         string Tap(string text, bool hold)
         {
-            var nodes = Build().Nodes;
-            foreach (var pass in new[] { StringComparison.Ordinal, StringComparison.OrdinalIgnoreCase })
-            {
-                foreach (var node in nodes.Where(n => n.Matches(text, pass)))
-                {
-                    var action = hold ? HoldAction(node) : node.Tap;
-                    if (action != null)
-                    {
-                        action();
-                        return null;
-                    }
-                }
-            }
-            return "nothing to " + (hold ? "hold" : "tap") + ": " + text;
+            var action = Matching(Build().Nodes, text).Select(n => hold ? HoldAction(n) : n.Tap).FirstOrDefault(a => a != null);
+            if (action == null)
+                return "nothing to " + (hold ? "hold" : "tap") + ": " + text;
+            action();
+            return null;
         }
 
         string Type(string rest)
         {
-            string text, value;
-            if (rest.StartsWith("\""))
-            {
-                var close = rest.IndexOf('"', 1);
-                text = close < 0 ? rest.Substring(1) : rest.Substring(1, close - 1);
-                value = close < 0 ? "" : rest.Substring(close + 1).TrimStart();
-            }
-            else
-            {
-                var space = rest.IndexOf(' ');
-                text = space < 0 ? rest : rest.Substring(0, space);
-                value = space < 0 ? "" : rest.Substring(space + 1);
-            }
-            foreach (var pass in new[] { StringComparison.Ordinal, StringComparison.OrdinalIgnoreCase })
-            {
-                var node = Build().Nodes.FirstOrDefault(n => n.Element is Entry && !n.Disabled && n.Matches(text, pass));
-                if (node != null)
-                {
-                    var entry = (Entry)node.Element;
-                    Platform.SetFocus(entry, true);
-                    entry.Text = value;
-                    entry.SendCompleted();
-                    Platform.SetFocus(entry, false);
-                    return null;
-                }
-            }
-            return "no entry: " + text;
+            var space = rest.IndexOf(' ');
+            var text = space < 0 ? rest : rest.Substring(0, space);
+            var value = space < 0 ? "" : rest.Substring(space + 1);
+            var entry = Matching(Build().Nodes, text).Where(n => !n.Disabled).Select(n => n.Element).OfType<Entry>().FirstOrDefault();
+            if (entry == null)
+                return "no entry: " + text;
+            Platform.SetFocus(entry, true);
+            entry.Text = value;
+            entry.SendCompleted();
+            Platform.SetFocus(entry, false);
+            return null;
         }
 
+        /// <summary>Back: an open dialog keeps it (the app's dialogs are not cancelable), a focused entry's control takes it, else the activity.</summary>
         void Back()
         {
             if (Droid.Dialogs.Count > 0)
-            {
-                var dialog = Droid.Dialogs[Droid.Dialogs.Count - 1];
-                if (dialog.Cancelable)
-                    dialog.Cancel();
                 return;
-            }
-            var entry = Droid.FocusedEntry;
-            if (entry != null && Droid.Popups.Count == 0)
-            {
-                var control = (Platform.GetRenderer(entry) as EntryRenderer)?.Control;
-                if (control != null && control.OnKeyPreIme(Android.Views.Keycode.Back,
-                        new Android.Views.KeyEvent(Android.Views.KeyEventActions.Down, Android.Views.Keycode.Back)))
-                    return;
-                if (Droid.KeyboardUp)
-                {
-                    Droid.KeyboardUp = false;
-                    return;
-                }
-            }
+            var control = Droid.FocusedEntry == null || Droid.Popups.Count > 0 ? null : (Platform.GetRenderer(Droid.FocusedEntry) as EntryRenderer)?.Control;
+            if (control != null && control.OnKeyPreIme(Android.Views.Keycode.Back,
+                    new Android.Views.KeyEvent(Android.Views.KeyEventActions.Down, Android.Views.Keycode.Back)))
+                return;
             Droid.CurrentActivity?.OnBackPressed();
         }
 
+        /// <summary>The nearest TouchEffect long press command from the element up.</summary>
         static Action HoldAction(Node node)
         {
             if (node.Disabled)
                 return null;
             for (Element e = node.Element; e != null && !(e is Page); e = e.Parent)
             {
-                var command = Xamarin.CommunityToolkit.Effects.TouchEffect.GetLongPressCommand(e);
-                if (command != null)
-                {
-                    var parameter = Xamarin.CommunityToolkit.Effects.TouchEffect.GetLongPressCommandParameter(e);
-                    return () =>
-                    {
-                        if (command.CanExecute(parameter))
-                            command.Execute(parameter);
-                    };
-                }
+                var action = CommandAction(TouchEffect.GetLongPressCommand(e), TouchEffect.GetLongPressCommandParameter(e));
+                if (action != null)
+                    return action;
             }
             return null;
         }
+
+        static Action CommandAction(ICommand command, object parameter) => command == null ? null : () =>
+        {
+            if (command.CanExecute(parameter))
+                command.Execute(parameter);
+        };
 
         // ---- screen ----
 
@@ -315,10 +272,7 @@ namespace AndroidHost
             public string Indent = "";
 
             public bool Matches(string text, StringComparison comparison) =>
-                (Text ?? "").IndexOf(text, comparison) >= 0 ||
-                (Element?.AutomationId ?? "").IndexOf(text, comparison) >= 0 ||
-                (Element is Entry entry && ((entry.Placeholder ?? "").IndexOf(text, comparison) >= 0 ||
-                    (EntryTitle(entry) ?? "").IndexOf(text, comparison) >= 0));
+                (Text ?? "").IndexOf(text, comparison) >= 0 || (Element?.AutomationId ?? "").IndexOf(text, comparison) >= 0;
         }
 
         sealed class ScreenModel
@@ -338,26 +292,15 @@ namespace AndroidHost
             var sb = new StringBuilder();
             sb.Append("== ").Append(model.Title).Append(" ==\n");
             foreach (var node in model.Nodes)
-                sb.Append(node.Indent).Append(node.Text).Append(node.Disabled && node.Tap == null && IsActionable(node) ? " (disabled)" : "").Append('\n');
+                sb.Append(node.Indent).Append(node.Text).Append(node.Disabled && IsActionable(node) ? " (disabled)" : "").Append('\n');
             if (Droid.KeyboardUp && Droid.FocusedEntry != null)
-                sb.Append("(keyboard up: ").Append(EntryTitle(Droid.FocusedEntry) ?? Droid.FocusedEntry.Placeholder).Append(")\n");
+                sb.Append("(keyboard up: ").Append(EntryTitle(Droid.FocusedEntry)).Append(")\n");
             return sb.ToString();
         }
 
         static bool IsActionable(Node node) =>
-            node.Element is Button || node.Element is ImageButton || node.Element is Entry || node.Element is Switch || node.Element is ListView ||
-            node.Element is CheckBox || node.Indent != "" || HasGesture(node.Element);
-
-        static bool HasGesture(Element element)
-        {
-            for (var e = element; e != null && !(e is Page); e = e.Parent)
-            {
-                if ((e is View v && v.GestureRecognizers.OfType<TapGestureRecognizer>().Any()) ||
-                    Xamarin.CommunityToolkit.Effects.TouchEffect.GetCommand(e) != null)
-                    return true;
-            }
-            return false;
-        }
+            node.Element is Button || node.Element is ImageButton || node.Element is Entry || node.Element is Switch ||
+            node.Indent != "" || FindTap(node.Element, null) != null;
 
         ScreenModel Build()
         {
@@ -371,7 +314,7 @@ namespace AndroidHost
                 for (int i = 0; i < dialog.Buttons.Count; i++)
                 {
                     int index = i;
-                    model.Nodes.Add(new Node { Text = "[" + dialog.Buttons[i] + "]", Tap = () => dialog.Press(index) });
+                    model.Nodes.Add(new Node { Text = "[" + dialog.Buttons[i].Text + "]", Tap = () => dialog.Press(index) });
                 }
                 return model;
             }
@@ -422,48 +365,37 @@ namespace AndroidHost
                 Platform.Attach(ve);
                 disabled |= !ve.IsEnabled;
             }
-            Node Add(string text, Action tap)
-            {
-                var node = new Node { Text = text, Element = element, Disabled = disabled, Indent = indent };
-                node.Tap = disabled ? null : tap ?? FindTap(element, row);
-                nodes.Add(node);
-                return node;
-            }
+            void Add(string text, Action tap) =>
+                nodes.Add(new Node { Text = text, Element = element, Disabled = disabled, Indent = indent, Tap = disabled ? null : tap ?? FindTap(element, row) });
             switch (element)
             {
                 case TabbedPage tabs:
-                    foreach (var child in tabs.Children)
+                    foreach (var tab in tabs.Children)
                     {
-                        var tab = child;
                         nodes.Add(new Node { Text = "-- tab " + (tab == tabs.CurrentPage ? "*" : "") + tab.Title + " --", Element = tab, Tap = () => tabs.CurrentPage = tab });
                         Walk(tab, nodes, disabled, row, indent);
                     }
                     return;
                 case Label label:
-                    var text = label.FormattedText != null ? string.Concat(label.FormattedText.Spans.Select(s => s.Text)) : label.Text;
-                    if (!string.IsNullOrEmpty(text))
-                        Add(text, null);
+                    if (!string.IsNullOrEmpty(label.Text))
+                        Add(label.Text, null);
                     return;
                 case Button button:
                     Add("[" + button.Text + "]", () => button.SendClicked());
                     return;
                 case ImageButton imageButton:
-                    var source = (imageButton.Source as FileImageSource)?.File ?? imageButton.AutomationId ?? "image";
-                    Add("[" + source + "]", () => ((IButtonController)imageButton).SendClicked());
+                    Add("[" + ImageName(imageButton.Source, imageButton) + "]", () => ((IButtonController)imageButton).SendClicked());
                     return;
-                case Image image when OverlayTap(image) != null:
-                    Add("[" + ((image.Source as FileImageSource)?.File ?? image.AutomationId ?? "image") + "]", disabled ? null : OverlayTap(image));
+                case Image image:
+                    var overlay = OverlayTap(image);
+                    if (overlay != null)
+                        Add("[" + ImageName(image.Source, image) + "]", overlay);
                     return;
                 case Entry entry:
-                    var name = EntryTitle(entry) ?? entry.Placeholder ?? "";
-                    var value = entry.IsPassword ? new string('*', (entry.Text ?? "").Length) : entry.Text;
-                    Add("[" + name + ": " + value + "]", () => Platform.SetFocus(entry, true));
+                    Add("[" + EntryTitle(entry) + ": " + entry.Text + "]", () => Platform.SetFocus(entry, true));
                     return;
                 case Switch sw:
                     Add(NearbyLabel(sw) + (sw.IsToggled ? "on" : "off"), () => sw.IsToggled = !sw.IsToggled);
-                    return;
-                case CheckBox box:
-                    Add(NearbyLabel(box) + (box.IsChecked ? "[x]" : "[ ]"), () => box.IsChecked = !box.IsChecked);
                     return;
                 case ActivityIndicator busy:
                     if (busy.IsRunning)
@@ -477,11 +409,8 @@ namespace AndroidHost
                         Add(bar, null);
                     return;
                 case WebView web:
-                    if (web.Source is HtmlWebViewSource html)
-                        foreach (var line in HtmlText(html.Html))
-                            Add(line, null);
-                    else if (web.Source is UrlWebViewSource url)
-                        Add("(web " + url.Url + ")", null);
+                    foreach (var line in HtmlText((web.Source as HtmlWebViewSource)?.Html))
+                        Add(line, null);
                     return;
                 case ListView list:
                     WalkList(list, nodes, disabled, indent);
@@ -498,37 +427,22 @@ namespace AndroidHost
                 Walk(child, nodes, disabled, row, indent);
         }
 
+        /// <summary>The rows of a list (the app's are all view cells); a row without texts shows as "(row)".</summary>
         void WalkList(ListView list, List<Node> nodes, bool disabled, string indent)
         {
             var items = list.TemplatedItems;
             for (int i = 0; i < items.Count; i++)
             {
                 int index = i;
-                var cell = items[i];
-                WalkCell(cell, nodes, disabled, indent, () => list.NotifyRowTapped(index, cell));
+                var cell = (ViewCell)items[i];
+                var rowDisabled = disabled || !cell.IsEnabled;
+                var row = new Row { Root = cell, Tap = () => list.NotifyRowTapped(index, cell) };
+                int first = nodes.Count;
+                Walk(cell.View, nodes, rowDisabled, row, indent + "  ");
+                if (nodes.Count == first)
+                    nodes.Add(new Node { Text = "(row)", Element = cell, Disabled = rowDisabled, Tap = rowDisabled ? null : row.Tap });
+                nodes[first].Indent = indent + "- ";
             }
-        }
-
-        void WalkCell(Cell cell, List<Node> nodes, bool disabled, string indent, Action tap)
-        {
-            disabled |= !cell.IsEnabled;
-            var row = new Row { Root = cell, Tap = tap };
-            int first = nodes.Count;
-            switch (cell)
-            {
-                case ViewCell viewCell when viewCell.View != null:
-                    Walk(viewCell.View, nodes, disabled, row, indent + "  ");
-                    break;
-                case TextCell textCell:
-                    nodes.Add(new Node { Text = textCell.Text + (string.IsNullOrEmpty(textCell.Detail) ? "" : " / " + textCell.Detail), Element = cell, Disabled = disabled, Tap = disabled ? null : tap, Indent = indent + "  " });
-                    break;
-                case SwitchCell switchCell:
-                    nodes.Add(new Node { Text = switchCell.Text + ": " + (switchCell.On ? "on" : "off"), Element = cell, Disabled = disabled, Tap = disabled ? null : () => switchCell.On = !switchCell.On, Indent = indent + "  " });
-                    break;
-            }
-            if (nodes.Count == first)
-                nodes.Add(new Node { Text = "(row)", Element = cell, Disabled = disabled, Tap = disabled ? null : tap, Indent = indent + "  " });
-            nodes[first].Indent = indent + "- ";
         }
 
         void WalkCollection(CollectionView collection, List<Node> nodes, bool disabled, string indent)
@@ -542,32 +456,15 @@ namespace AndroidHost
             {
                 if (!views.TryGetValue(item, out var view))
                 {
-                    var template = collection.ItemTemplate;
-                    if (template is DataTemplateSelector selector)
-                        template = selector.SelectTemplate(item, collection);
-                    view = template?.CreateContent() as View ?? new Label { Text = item?.ToString() };
+                    view = (View)collection.ItemTemplate.CreateContent();
                     view.BindingContext = item;
                     view.Parent = collection;
                     views[item] = view;
                 }
-                var row = new Row { Root = view, Tap = () => Select(collection, item) };
                 int first = nodes.Count;
-                Walk(view, nodes, disabled, row, indent + "  ");
+                Walk(view, nodes, disabled, null, indent + "  ");
                 if (nodes.Count > first)
                     nodes[first].Indent = indent + "- ";
-            }
-        }
-
-        static void Select(CollectionView collection, object item)
-        {
-            if (collection.SelectionMode == SelectionMode.Single)
-                collection.SelectedItem = item;
-            else if (collection.SelectionMode == SelectionMode.Multiple)
-            {
-                if (collection.SelectedItems.Contains(item))
-                    collection.SelectedItems.Remove(item);
-                else
-                    collection.SelectedItems.Add(item);
             }
         }
 
@@ -582,16 +479,9 @@ namespace AndroidHost
                     if (gesture != null)
                         return () => gesture.SendTapped(view);
                 }
-                var command = Xamarin.CommunityToolkit.Effects.TouchEffect.GetCommand(e);
+                var command = CommandAction(TouchEffect.GetCommand(e), TouchEffect.GetCommandParameter(e));
                 if (command != null)
-                {
-                    var parameter = Xamarin.CommunityToolkit.Effects.TouchEffect.GetCommandParameter(e);
-                    return () =>
-                    {
-                        if (command.CanExecute(parameter))
-                            command.Execute(parameter);
-                    };
-                }
+                    return command;
                 if (row != null && e == row.Root)
                     return row.Tap;
             }
@@ -613,6 +503,8 @@ namespace AndroidHost
             return gesture == null ? null : () => gesture.SendTapped(over);
         }
 
+        static string ImageName(ImageSource source, Element element) => (source as FileImageSource)?.File ?? element.AutomationId ?? "image";
+
         static string NearbyLabel(View view)
         {
             if (view.Parent is Layout<View> layout)
@@ -630,12 +522,10 @@ namespace AndroidHost
         {
             if (string.IsNullOrEmpty(html))
                 yield break;
-            var text = System.Text.RegularExpressions.Regex.Replace(html, @"<(script|style)[^>]*>.*?</\1>", "",
-                System.Text.RegularExpressions.RegexOptions.Singleline | System.Text.RegularExpressions.RegexOptions.IgnoreCase);
-            text = System.Text.RegularExpressions.Regex.Replace(text, @"\s+", " ");
-            text = System.Text.RegularExpressions.Regex.Replace(text, @"<(br|/p|/h\d|/li|/div|/tr|/title)[^>]*>", "\n",
-                System.Text.RegularExpressions.RegexOptions.IgnoreCase);
-            text = System.Text.RegularExpressions.Regex.Replace(text, "<[^>]+>", "");
+            var text = Regex.Replace(html, @"<(script|style)[^>]*>.*?</\1>", "", RegexOptions.Singleline | RegexOptions.IgnoreCase);
+            text = Regex.Replace(text, @"\s+", " ");
+            text = Regex.Replace(text, @"<(br|/p|/h\d|/li|/div|/tr|/title)[^>]*>", "\n", RegexOptions.IgnoreCase);
+            text = Regex.Replace(text, "<[^>]+>", "");
             foreach (var line in System.Net.WebUtility.HtmlDecode(text).Split('\n'))
             {
                 var trimmed = line.Trim();

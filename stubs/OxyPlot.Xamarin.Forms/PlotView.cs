@@ -2,7 +2,6 @@
 // InvalidatePlot; the host reads the bars (BarLabels) instead of drawing them.
 using System.Collections.Generic;
 using System.Linq;
-using OxyPlot;
 using OxyPlot.Axes;
 using OxyPlot.Series;
 using Xamarin.Forms;

@@ -1,73 +1,46 @@
 // Stand-in for Plugin.Messaging: the e-mail messenger. The phone's mail app is the host: a sent mail is
 // shown as a notice (to, subject, body, attachments). Android.App.Host.MailAppInstalled says if there is one.
 using System.Collections.Generic;
-using System.Linq;
 using Android.App;
 
 namespace Plugin.Messaging
 {
     public static class CrossMessaging
     {
-        public static IMessaging Current { get; } = new Messaging();
-
-        class Messaging : IMessaging
-        {
-            public IEmailTask EmailMessenger { get; } = new EmailTask();
-        }
+        public static MessagingImplementation Current { get; } = new MessagingImplementation();
     }
 
-    public interface IMessaging
+    public class MessagingImplementation
     {
-        IEmailTask EmailMessenger { get; }
+        public EmailTask EmailMessenger { get; } = new EmailTask();
     }
 
-    public interface IEmailTask
-    {
-        bool CanSendEmail { get; }
-        bool CanSendEmailAttachments { get; }
-        void SendEmail(IEmailMessage email);
-    }
-
-    public interface IEmailMessage
-    {
-        List<string> Recipients { get; }
-        string Subject { get; }
-        string Message { get; }
-        List<EmailAttachment> Attachments { get; }
-    }
-
-    public class EmailAttachment
-    {
-        public EmailAttachment(string filePath, string contentType)
-        {
-            FilePath = filePath;
-            ContentType = contentType;
-        }
-
-        public string FilePath { get; }
-        public string ContentType { get; }
-    }
-
-    class EmailTask : IEmailTask
+    public class EmailTask
     {
         public bool CanSendEmail => Host.MailAppInstalled;
 
         public bool CanSendEmailAttachments => Host.MailAppInstalled;
 
-        public void SendEmail(IEmailMessage email)
+        public void SendEmail(EmailMessage email)
         {
-            if (!CanSendEmail)
-                return;
             var text = "email: to " + string.Join(", ", email.Recipients) + "; subject: " + email.Subject + "; body: " + email.Message;
             if (email.Attachments.Count > 0)
-                text += "; attachments: " + string.Join(", ", email.Attachments.Select(a => a.FilePath));
+                text += "; attachments: " + string.Join(", ", email.Attachments);
             Host.AddNotice(text);
         }
     }
 
+    public class EmailMessage
+    {
+        public List<string> Recipients { get; } = new List<string>();
+        public string Subject { get; set; }
+        public string Message { get; set; }
+        public List<string> Attachments { get; } = new List<string>();
+    }
+
     public class EmailMessageBuilder
     {
-        readonly ComposedMail _message = new ComposedMail();
+        readonly EmailMessage _message = new EmailMessage();
 
         public EmailMessageBuilder To(string to)
         {
@@ -89,18 +62,10 @@ namespace Plugin.Messaging
 
         public EmailMessageBuilder WithAttachment(string filePath, string contentType)
         {
-            _message.Attachments.Add(new EmailAttachment(filePath, contentType));
+            _message.Attachments.Add(filePath);
             return this;
         }
 
-        public IEmailMessage Build() => _message;
-
-        class ComposedMail : IEmailMessage
-        {
-            public List<string> Recipients { get; } = new List<string>();
-            public string Subject { get; set; }
-            public string Message { get; set; }
-            public List<EmailAttachment> Attachments { get; } = new List<EmailAttachment>();
-        }
+        public EmailMessage Build() => _message;
     }
 }

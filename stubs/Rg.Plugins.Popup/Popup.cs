@@ -9,70 +9,34 @@ namespace Rg.Plugins.Popup.Pages
 {
     public class PopupPage : ContentPage
     {
-        public static readonly BindableProperty CloseWhenBackgroundIsClickedProperty =
-            BindableProperty.Create(nameof(CloseWhenBackgroundIsClicked), typeof(bool), typeof(PopupPage), true);
-
-        public bool CloseWhenBackgroundIsClicked
-        {
-            get => (bool)GetValue(CloseWhenBackgroundIsClickedProperty);
-            set => SetValue(CloseWhenBackgroundIsClickedProperty, value);
-        }
-
-        protected override bool OnBackButtonPressed() => false;
-    }
-}
-
-namespace Rg.Plugins.Popup.Contracts
-{
-    public interface IPopupNavigation
-    {
-        IReadOnlyList<Pages.PopupPage> PopupStack { get; }
-
-        Task PushAsync(Pages.PopupPage page, bool animate = true);
-
-        Task PopAsync(bool animate = true);
-
-        Task PopAllAsync(bool animate = true);
+        /// <summary>The host has no background to click: kept only for the app to set.</summary>
+        public bool CloseWhenBackgroundIsClicked { get; set; } = true;
     }
 }
 
 namespace Rg.Plugins.Popup.Services
 {
-    using Rg.Plugins.Popup.Contracts;
     using Rg.Plugins.Popup.Pages;
 
-    public static class PopupNavigation
+    public class PopupNavigation
     {
-        public static IPopupNavigation Instance { get; } = new HostPopupNavigation();
+        public static PopupNavigation Instance { get; } = new PopupNavigation();
 
-        class HostPopupNavigation : IPopupNavigation
+        public IReadOnlyList<PopupPage> PopupStack => Host.Run(() => Host.Popups.OfType<PopupPage>().ToList());
+
+        public Task PushAsync(PopupPage page, bool animate = true) => Device.InvokeOnMainThreadAsync(() =>
         {
-            public IReadOnlyList<PopupPage> PopupStack => Host.Run(() => Host.Popups.OfType<PopupPage>().ToList());
+            Host.Popups.Add(page);
+            page.SendAppearing();
+        });
 
-            public Task PushAsync(PopupPage page, bool animate = true) => Device.InvokeOnMainThreadAsync(() =>
-            {
-                Host.Popups.Add(page);
-                page.SendAppearing();
-            });
-
-            public Task PopAsync(bool animate = true) => Device.InvokeOnMainThreadAsync(() =>
-            {
-                if (Host.Popups.Count == 0)
-                    throw new System.IndexOutOfRangeException("No Page in PopupStack");
-                var page = Host.Popups[Host.Popups.Count - 1];
-                Host.Popups.Remove(page);
-                page.SendDisappearing();
-            });
-
-            public Task PopAllAsync(bool animate = true) => Device.InvokeOnMainThreadAsync(() =>
-            {
-                while (Host.Popups.Count > 0)
-                {
-                    var page = Host.Popups[Host.Popups.Count - 1];
-                    Host.Popups.Remove(page);
-                    page.SendDisappearing();
-                }
-            });
-        }
+        public Task PopAsync() => Device.InvokeOnMainThreadAsync(() =>
+        {
+            if (Host.Popups.Count == 0)
+                throw new System.IndexOutOfRangeException("No Page in PopupStack");
+            var page = Host.Popups[Host.Popups.Count - 1];
+            Host.Popups.Remove(page);
+            page.SendDisappearing();
+        });
     }
 }

@@ -35,7 +35,6 @@ namespace Trimble.Ssi.Driver.CarpoBased.Driver.RSeries.Android
         private ManualResetEventSlim stopPolling;
         private Dictionary<string, string> settings = new Dictionary<string, string>();
         private IReadOnlyList<ISatellite> satellites = new List<ISatellite>();
-        private string satellitesKey = string.Empty;
         private int batteryLevel;
         private bool batteryCharging;
 
@@ -53,24 +52,16 @@ namespace Trimble.Ssi.Driver.CarpoBased.Driver.RSeries.Android
         public event EventHandler<FileImportProgressEventArgs> FileImportProgress;
 
         /// <summary>
-        /// The folder of all simulated receivers: $ELLELIN_RECEIVERS or ./elleLin-run/receivers.
+        /// The receiver's folder in $ELLELIN_RECEIVERS (default ./elleLin-run/receivers).
         /// </summary>
-        public static string ReceiversFolder
+        private static string FolderOf(string address)
         {
-            get
+            string dir = Environment.GetEnvironmentVariable("ELLELIN_RECEIVERS");
+            if (string.IsNullOrEmpty(dir))
             {
-                string dir = Environment.GetEnvironmentVariable("ELLELIN_RECEIVERS");
-                if (string.IsNullOrEmpty(dir))
-                {
-                    dir = Path.Combine("elleLin-run", "receivers");
-                }
-                return Path.GetFullPath(dir);
+                dir = Path.Combine("elleLin-run", "receivers");
             }
-        }
-
-        public static string FolderOf(string address)
-        {
-            return Path.Combine(ReceiversFolder, (address ?? string.Empty).Replace(':', '-'));
+            return Path.GetFullPath(Path.Combine(dir, address.Replace(':', '-')));
         }
 
         #region Connection
@@ -95,7 +86,6 @@ namespace Trimble.Ssi.Driver.CarpoBased.Driver.RSeries.Android
 
         private class BluetoothSocketSettings : IConnectionParameterBluetoothSocketSettings
         {
-            public ConnectionType ConnectionType => ConnectionType.Bluetooth;
             public ICommunicator Communicator { get; set; }
         }
 
@@ -106,26 +96,14 @@ namespace Trimble.Ssi.Driver.CarpoBased.Driver.RSeries.Android
 
         public void Connect(ConnectionType connectionType, IEnumerable<IConnectionParameter> parameters)
         {
-            var comm = parameters?.OfType<IConnectionParameterBluetoothSocketSettings>().FirstOrDefault()?.Communicator;
-            if (comm == null)
-            {
-                throw new SsiException("No communicator in the connection parameters");
-            }
-            lock (sync)
-            {
-                if (connectionState == ConnectionState.Connected || connectionState == ConnectionState.Connecting)
-                {
-                    throw new SsiException("Sensor is already " + connectionState);
-                }
-            }
-
+            var comm = parameters.OfType<IConnectionParameterBluetoothSocketSettings>().First().Communicator;
             SetState(ConnectionState.Connecting);
             DriverManagerBase.WriteLog("Connect " + comm.Address);
             try
             {
                 comm.Open();
                 string dir = FolderOf(comm.Address);
-                if (comm.Address == null || !Directory.Exists(dir))
+                if (!Directory.Exists(dir))
                 {
                     throw new SsiException("No receiver answers at " + comm.Address);
                 }
@@ -136,20 +114,14 @@ namespace Trimble.Ssi.Driver.CarpoBased.Driver.RSeries.Android
                     settings = ReadSettings();
                     batteryLevel = Battery(settings);
                     batteryCharging = Flag(settings, "charging", false);
-                    satellites = ReadSatellites(out satellitesKey);
+                    satellites = ReadSatellites();
                 }
                 SetState(ConnectionState.Connected);
                 DriverManagerBase.WriteLog("Connected " + comm.Address);
             }
             catch (Exception ex)
             {
-                try
-                {
-                    comm.Close();
-                }
-                catch (Exception)
-                {
-                }
+                comm.Close();
                 SetState(ConnectionState.Disconnected);
                 DriverManagerBase.WriteLog("Connect failed " + comm.Address + ": " + ex.Message);
                 throw ex as SsiException ?? new SsiException("Connect failed: " + ex.Message, ex);
@@ -157,7 +129,7 @@ namespace Trimble.Ssi.Driver.CarpoBased.Driver.RSeries.Android
 
             stopPolling = new ManualResetEventSlim(false);
             pollThread = new Thread(Poll) { IsBackground = true, Name = "RSeries poll " + comm.Address };
-            pollThread.Start(stopPolling);
+            pollThread.Start();
         }
 
         public void Disconnect()
@@ -170,43 +142,26 @@ namespace Trimble.Ssi.Driver.CarpoBased.Driver.RSeries.Android
                 }
             }
             SetState(ConnectionState.Disconnecting);
-            DriverManagerBase.WriteLog("Disconnect " + communicator?.Address);
-            StopPollThread();
+            DriverManagerBase.WriteLog("Disconnect " + communicator.Address);
+            stopPolling.Set();
+            pollThread.Join(5000);
             lock (sync)
             {
                 CloseLog();
                 satellites = new List<ISatellite>();
-                satellitesKey = string.Empty;
             }
-            try
-            {
-                communicator?.Close();
-            }
-            catch (Exception)
-            {
-            }
+            communicator.Close();
             SatellitesChanged?.Invoke(this, EventArgs.Empty);
             SetState(ConnectionState.Disconnected);
             DriverManagerBase.WriteLog("Disconnected");
         }
 
-        private void StopPollThread()
-        {
-            stopPolling?.Set();
-            if (pollThread != null && pollThread != Thread.CurrentThread)
-            {
-                pollThread.Join(5000);
-            }
-            pollThread = null;
-        }
-
         /// <summary>
         /// About once a second: the link, the battery, the satellites and the data log.
         /// </summary>
-        private void Poll(object state)
+        private void Poll()
         {
-            var stop = (ManualResetEventSlim)state;
-            while (!stop.Wait(PollMilliseconds))
+            while (!stopPolling.Wait(PollMilliseconds))
             {
                 try
                 {
@@ -231,11 +186,10 @@ namespace Trimble.Ssi.Driver.CarpoBased.Driver.RSeries.Android
                         batteryLevel = level;
                         batteryCharging = charging;
 
-                        var sats = ReadSatellites(out string key);
-                        if (key != satellitesKey)
+                        var sats = ReadSatellites();
+                        if (!sats.SequenceEqual(satellites))
                         {
                             satellites = sats;
-                            satellitesKey = key;
                             satellitesChanged = true;
                         }
 
@@ -283,7 +237,7 @@ namespace Trimble.Ssi.Driver.CarpoBased.Driver.RSeries.Android
                 foreach (var line in File.ReadAllLines(SettingsFile))
                 {
                     int eq = line.IndexOf('=');
-                    if (eq > 0 && !line.TrimStart().StartsWith("#"))
+                    if (eq > 0)
                     {
                         result[line.Substring(0, eq).Trim()] = line.Substring(eq + 1).Trim();
                     }
@@ -318,7 +272,7 @@ namespace Trimble.Ssi.Driver.CarpoBased.Driver.RSeries.Android
 
         private static bool Flag(Dictionary<string, string> values, string key, bool fallback)
         {
-            return values.TryGetValue(key, out var text) ? text == "1" || text.Equals("true", StringComparison.OrdinalIgnoreCase) : fallback;
+            return values.TryGetValue(key, out var text) ? text == "1" : fallback;
         }
 
         private static int Battery(Dictionary<string, string> values)
@@ -333,9 +287,7 @@ namespace Trimble.Ssi.Driver.CarpoBased.Driver.RSeries.Android
                 lock (sync)
                 {
                     RequireConnected();
-                    return settings.ContainsKey("installed_memory")
-                        ? Number(settings, "installed_memory", 0)
-                        : Number(settings, "free_memory", 0) + (ulong)FileInfos().Sum(f => f.Length);
+                    return Number(settings, "installed_memory", 0);
                 }
             }
         }
@@ -368,17 +320,9 @@ namespace Trimble.Ssi.Driver.CarpoBased.Driver.RSeries.Android
 
         #region Satellites
 
-        private class Satellite : ISatellite
-        {
-            public SatelliteType Type { get; set; }
-            public int Prn { get; set; }
-            public double Azimuth { get; set; }
-            public double Elevation { get; set; }
-            public double Snr1 { get; set; }
-            public double Snr2 { get; set; }
-            public double Snr5 { get; set; }
-            public SatelliteFlags Flags { get; set; }
-        }
+        /// <summary>A record: two readings of the same satellite with the same values are equal.</summary>
+        private record Satellite(SatelliteType Type, int Prn, double Azimuth, double Elevation,
+            double Snr1, double Snr2, double Snr5, SatelliteFlags Flags) : ISatellite;
 
         public IReadOnlyList<ISatellite> Current
         {
@@ -386,18 +330,17 @@ namespace Trimble.Ssi.Driver.CarpoBased.Driver.RSeries.Android
         }
 
         /// <summary>
-        /// satellites.txt: "type prn azimuth elevation snr1 snr2 snr5 used" a line; '#' starts a comment;
-        /// an unknown type is Other; lines that do not parse are skipped.
+        /// satellites.txt: "type prn azimuth elevation snr1 snr2 snr5 used" a line; an unknown type is
+        /// Other; lines that do not parse are skipped.
         /// </summary>
-        private List<ISatellite> ReadSatellites(out string key)
+        private List<ISatellite> ReadSatellites()
         {
             var list = new List<ISatellite>();
             string path = Path.Combine(folder, "satellites.txt");
             var text = File.Exists(path) ? File.ReadAllLines(path) : new string[0];
-            foreach (var raw in text)
+            foreach (var line in text)
             {
-                string line = raw.Split('#')[0].Trim();
-                var parts = line.Split(new[] { ' ', '\t', ';', ',' }, StringSplitOptions.RemoveEmptyEntries);
+                var parts = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
                 if (parts.Length < 8)
                 {
                     continue;
@@ -416,19 +359,8 @@ namespace Trimble.Ssi.Driver.CarpoBased.Driver.RSeries.Android
                 {
                     type = SatelliteType.Other;
                 }
-                list.Add(new Satellite
-                {
-                    Type = type,
-                    Prn = prn,
-                    Azimuth = n[0],
-                    Elevation = n[1],
-                    Snr1 = n[2],
-                    Snr2 = n[3],
-                    Snr5 = n[4],
-                    Flags = n[5] != 0 ? SatelliteFlags.Used : SatelliteFlags.None
-                });
+                list.Add(new Satellite(type, prn, n[0], n[1], n[2], n[3], n[4], n[5] != 0 ? SatelliteFlags.Used : SatelliteFlags.None));
             }
-            key = string.Join("|", list.Select(s => string.Join(" ", s.Type, s.Prn, s.Azimuth, s.Elevation, s.Snr1, s.Snr2, s.Snr5, s.Flags)));
             return list;
         }
 
@@ -525,10 +457,6 @@ namespace Trimble.Ssi.Driver.CarpoBased.Driver.RSeries.Android
                 }
                 DeleteFilesProgress?.Invoke(this, new DeleteFilesProgressEventArgs((i + 1) * 100 / files.Count));
                 Thread.Sleep(DeleteDelayMilliseconds);
-            }
-            if (files.Count == 0)
-            {
-                DeleteFilesProgress?.Invoke(this, new DeleteFilesProgressEventArgs(100));
             }
             return !cancel.IsCancellationRequested || files.Count == 0;
         }

@@ -1,6 +1,5 @@
 // Stand-in for the SDK's Trimble.Ssi.Connection: connection types and states, connection parameters and
 // the communicator (the open link to a receiver; here the Android Bluetooth socket).
-using System;
 using Android.Bluetooth;
 
 namespace Trimble.Ssi.Connection
@@ -26,7 +25,6 @@ namespace Trimble.Ssi.Connection
 
     public interface IConnectionParameter
     {
-        ConnectionType ConnectionType { get; }
     }
 
     public interface IConnectionParameterBluetoothSocketSettings : IConnectionParameter
@@ -52,19 +50,16 @@ namespace Trimble.Ssi.Connection
 
         public BluetoothCommunicator(BluetoothSocket socket)
         {
-            this.socket = socket ?? throw new ArgumentNullException(nameof(socket));
+            this.socket = socket;
         }
 
-        public string Address => socket.RemoteDevice?.Address;
+        public string Address => socket.RemoteDevice.Address;
 
         public bool IsConnected => socket.IsConnected;
 
         public void Open()
         {
-            if (!socket.IsConnected)
-            {
-                socket.Connect();
-            }
+            socket.Connect();
         }
 
         public void Close()

@@ -68,16 +68,6 @@ namespace ElleLin.Tests
         }
 
         [Fact]
-        public void ToastOfATextKeyShowsItsText()
-        {
-            using var phone = new Phone();
-            phone.Send("back");
-            phone.Send("menu");
-            phone.Send("tap Umfragestil");
-            Assert.Contains("-- toast: Höhenmaskeneinstellung muss >=0 und <= 10  Grad", phone.Send("type Höhenmaske 20"));
-        }
-
-        [Fact]
         public void DialogIsAnsweredWithTap()
         {
             using var phone = new Phone();

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
-using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using Trimble.Ssi.Connection;
@@ -13,63 +12,36 @@ namespace ElleLin.Models
 {
     /// <summary>
     /// Lets one SDK operation run at a time. Every PrepareAsyncMethod is paired with a
-    /// FinalizeAsyncMethod of the same name; a finalize whose prepare is still waiting cancels that
-    /// wait instead of releasing someone else's turn.
+    /// FinalizeAsyncMethod of the same name, which hands the turn on.
     /// </summary>
     public class SyncArtefact
     {
-        private class Turn
-        {
-            public string Name;
-            public Task<bool> Wait;
-            public CancellationTokenSource Cancel = new CancellationTokenSource();
-        }
-
         private readonly SemaphoreSlim gate = new SemaphoreSlim(1, 1);
-        private readonly List<Turn> turns = new List<Turn>();
+        private readonly List<(string Name, Task Turn)> turns = new List<(string, Task)>();
 
-        public async Task PrepareAsyncMethod(string name, object arg)
+        public Task PrepareAsyncMethod(string name, object arg)
         {
-            var turn = new Turn { Name = name };
+            LOG.d("SDK " + name + " (" + arg + ")");
             lock (turns)
             {
-                turns.Add(turn);
-                turn.Wait = WaitFor(turn);
-            }
-            LOG.d("SDK " + name + " (" + arg + ")");
-            await turn.Wait;
-        }
-
-        private async Task<bool> WaitFor(Turn turn)
-        {
-            try
-            {
-                await gate.WaitAsync(turn.Cancel.Token);
-                return true;
-            }
-            catch (OperationCanceledException)
-            {
-                return false;
+                var turn = gate.WaitAsync();
+                turns.Add((name, turn));
+                return turn;
             }
         }
 
         public async Task FinalizeAsyncMethod(string name, object result)
         {
-            Turn turn;
+            Task turn;
             lock (turns)
             {
-                turn = turns.FirstOrDefault(t => t.Name == name);
-                if (turn == null)
-                {
-                    return;
-                }
-                turns.Remove(turn);
+                int i = turns.FindIndex(t => t.Name == name);
+                turn = turns[i].Turn;
+                turns.RemoveAt(i);
             }
-            turn.Cancel.Cancel();
-            if (await turn.Wait)
-            {
-                gate.Release();
-            }
+            // ReceiverManager does not await its prepare: the turn may not have come yet
+            await turn;
+            gate.Release();
             LOG.d("SDK " + name + " done (" + result + ")");
         }
     }
@@ -83,12 +55,8 @@ namespace ElleLin.Models
         public static readonly SyncArtefact syncArtefact = new SyncArtefact();
 
         private readonly ISensor sensor;
-        private ConnectionState connectionState = ConnectionState.Disconnected;
-        private int batteryLevel;
-        private bool batteryChargingState;
         private CancellationTokenSource deleteAllCancel;
         private CancellationTokenSource copyCancel;
-        private bool disposed;
 
         public event PropertyChangedEventHandler PropertyChanged;
         public event EventHandler<DeleteFilesProgressEventArgs> OnReceiverFilesDeleteFilesProgress;
@@ -102,8 +70,7 @@ namespace ElleLin.Models
         public Instrument(string name, ISensor sensor)
         {
             Name = name;
-            this.sensor = sensor ?? throw new ArgumentNullException(nameof(sensor));
-            connectionState = sensor.ConnectionState;
+            this.sensor = sensor;
             sensor.ConnectionStateChanged += SensorOnConnectionStateChanged;
             sensor.BatteryChanged += SensorOnBatteryChanged;
             sensor.Satellites.SatellitesChanged += SensorOnSatellitesChanged;
@@ -115,19 +82,7 @@ namespace ElleLin.Models
 
         #region Connection
 
-        public ConnectionState ConnectionState
-        {
-            get => connectionState;
-            private set
-            {
-                if (value == connectionState)
-                {
-                    return;
-                }
-                connectionState = value;
-                OnPropertyChanged(nameof(ConnectionState));
-            }
-        }
+        public ConnectionState ConnectionState => sensor.ConnectionState;
 
         public bool IsConnected => ConnectionState == ConnectionState.Connected;
 
@@ -151,13 +106,11 @@ namespace ElleLin.Models
             try
             {
                 sensor.Connect(connectionType, parameters);
-                ConnectionState = sensor.ConnectionState;
-                connected = IsConnected && SupportsDataLogging;
+                connected = SupportsDataLogging;
             }
             catch (Exception ex)
             {
                 LOG.e("Connect " + Name, ex);
-                ConnectionState = sensor.ConnectionState;
             }
             finally
             {
@@ -168,7 +121,6 @@ namespace ElleLin.Models
             {
                 // the first battery reading is news to whoever follows the current instrument
                 OnPropertyChanged(nameof(BatteryLevel));
-                OnPropertyChanged(nameof(BatteryChargingState));
             }
         }
 
@@ -182,20 +134,13 @@ namespace ElleLin.Models
             {
                 LOG.e("Disconnect " + Name, ex);
             }
-            ConnectionState = sensor.ConnectionState;
         }
 
+        /// <summary>
+        /// Lets go of the sensor's events (the caller disposes an instrument whose connect failed).
+        /// </summary>
         public void Dispose()
         {
-            if (disposed)
-            {
-                return;
-            }
-            disposed = true;
-            if (sensor.ConnectionState == ConnectionState.Connected)
-            {
-                NextStep_Disconnect();
-            }
             sensor.ConnectionStateChanged -= SensorOnConnectionStateChanged;
             sensor.BatteryChanged -= SensorOnBatteryChanged;
             sensor.Satellites.SatellitesChanged -= SensorOnSatellitesChanged;
@@ -205,12 +150,7 @@ namespace ElleLin.Models
 
         private void SensorOnConnectionStateChanged(object sender, EventArgs e)
         {
-            if (sensor.ConnectionState == ConnectionState.Connected)
-            {
-                batteryLevel = sensor.BatteryLevel;
-                batteryChargingState = sensor.BatteryCharging;
-            }
-            ConnectionState = sensor.ConnectionState;
+            OnPropertyChanged(nameof(ConnectionState));
         }
 
         #endregion
@@ -240,31 +180,21 @@ namespace ElleLin.Models
         }
 
         /// <summary>Battery level in percent (0..100).</summary>
-        public int BatteryLevel => batteryLevel;
+        public int BatteryLevel => sensor.BatteryLevel;
 
-        public bool BatteryChargingState => batteryChargingState;
+        public bool BatteryChargingState => sensor.BatteryCharging;
 
         private void SensorOnBatteryChanged(object sender, EventArgs e)
         {
-            int level = sensor.BatteryLevel;
-            bool charging = sensor.BatteryCharging;
-            if (level != batteryLevel)
-            {
-                batteryLevel = level;
-                OnPropertyChanged(nameof(BatteryLevel));
-            }
-            if (charging != batteryChargingState)
-            {
-                batteryChargingState = charging;
-                OnPropertyChanged(nameof(BatteryChargingState));
-            }
+            // the followers read both the level and the charging state
+            OnPropertyChanged(nameof(BatteryLevel));
         }
 
         #endregion
 
         #region Satellites
 
-        public IReadOnlyList<ISatellite> Satellites => IsConnected ? sensor.Satellites.Current : new ISatellite[0];
+        public IReadOnlyList<ISatellite> Satellites => sensor.Satellites.Current;
 
         private void SensorOnSatellitesChanged(object sender, EventArgs e)
         {
@@ -275,53 +205,41 @@ namespace ElleLin.Models
 
         #region Receiver files
 
-        public async Task<(ulong freeMemory, IEnumerable<IReceiverFile> files)> GetReceiverFiles()
+        /// <summary>
+        /// Runs one SDK operation off the caller's thread in its turn (see SyncArtefact).
+        /// </summary>
+        private async Task<T> Run<T>(string name, object arg, Func<T> operation)
         {
-            await syncArtefact.PrepareAsyncMethod(nameof(GetReceiverFiles), Name);
+            await syncArtefact.PrepareAsyncMethod(name, arg);
+            T result = default;
             try
             {
-                return await Task.Run(() => (sensor.ReceiverFiles.FreeMemory, sensor.ReceiverFiles.GetFiles()));
+                return result = await Task.Run(operation);
             }
             finally
             {
-                await syncArtefact.FinalizeAsyncMethod(nameof(GetReceiverFiles), null);
+                await syncArtefact.FinalizeAsyncMethod(name, result);
             }
         }
 
-        public async Task<bool> DeleteReceiverFile(IReceiverFile file)
+        public Task<(ulong freeMemory, IEnumerable<IReceiverFile> files)> GetReceiverFiles()
         {
-            await syncArtefact.PrepareAsyncMethod(nameof(DeleteReceiverFile), file?.FileName);
-            bool result = false;
-            try
-            {
-                result = await Task.Run(() => sensor.ReceiverFiles.DeleteFile(file));
-                return result;
-            }
-            finally
-            {
-                await syncArtefact.FinalizeAsyncMethod(nameof(DeleteReceiverFile), result);
-            }
+            return Run(nameof(GetReceiverFiles), Name, () => (sensor.ReceiverFiles.FreeMemory, sensor.ReceiverFiles.GetFiles()));
+        }
+
+        public Task<bool> DeleteReceiverFile(IReceiverFile file)
+        {
+            return Run(nameof(DeleteReceiverFile), file?.FileName, () => sensor.ReceiverFiles.DeleteFile(file));
         }
 
         /// <summary>
         /// Deletes every file on the receiver (progress through OnReceiverFilesDeleteFilesProgress);
         /// false when cancelled by CancelDelteAllFiles.
         /// </summary>
-        public async Task<bool> DeleteAllFiles()
+        public Task<bool> DeleteAllFiles()
         {
-            await syncArtefact.PrepareAsyncMethod(nameof(DeleteAllFiles), Name);
-            bool result = false;
-            var cancel = deleteAllCancel = new CancellationTokenSource();
-            try
-            {
-                result = await Task.Run(() => sensor.ReceiverFiles.DeleteAllFiles(cancel.Token));
-                return result;
-            }
-            finally
-            {
-                deleteAllCancel = null;
-                await syncArtefact.FinalizeAsyncMethod(nameof(DeleteAllFiles), result);
-            }
+            return Run(nameof(DeleteAllFiles), Name,
+                () => sensor.ReceiverFiles.DeleteAllFiles((deleteAllCancel = new CancellationTokenSource()).Token));
         }
 
         public Task CancelDelteAllFiles()
@@ -334,21 +252,10 @@ namespace ElleLin.Models
         /// Copies the receiver file into the folder under its own name (progress through
         /// OnReceiverFilesFileImportProgress); false when it failed or was cancelled.
         /// </summary>
-        public async Task<bool> CopyReceiverFile(IReceiverFile file, string folder)
+        public Task<bool> CopyReceiverFile(IReceiverFile file, string folder)
         {
-            await syncArtefact.PrepareAsyncMethod(nameof(CopyReceiverFile), file?.FileName);
-            bool result = false;
-            var cancel = copyCancel = new CancellationTokenSource();
-            try
-            {
-                result = await Task.Run(() => sensor.ReceiverFiles.ImportFile(file, folder, cancel.Token));
-                return result;
-            }
-            finally
-            {
-                copyCancel = null;
-                await syncArtefact.FinalizeAsyncMethod(nameof(CopyReceiverFile), result);
-            }
+            return Run(nameof(CopyReceiverFile), file?.FileName,
+                () => sensor.ReceiverFiles.ImportFile(file, folder, (copyCancel = new CancellationTokenSource()).Token));
         }
 
         public Task CancelCopyReceiverFile()
@@ -378,50 +285,36 @@ namespace ElleLin.Models
         /// </summary>
         public async Task<bool> StartLogging(double antennaHeight, double elevationMask, int intervalSeconds)
         {
-            await syncArtefact.PrepareAsyncMethod(nameof(StartLogging), antennaHeight);
-            bool result = false;
             try
             {
-                var logging = sensor.DataLogging;
-                if (IsConnected && logging != null)
+                return await Run(nameof(StartLogging), antennaHeight, () =>
                 {
-                    await Task.Run(() => logging.StartLogging(antennaHeight, elevationMask, intervalSeconds));
-                    result = true;
-                }
+                    // the SDK throws when the receiver is not connected; no DataLogging: it cannot log
+                    sensor.DataLogging.StartLogging(antennaHeight, elevationMask, intervalSeconds);
+                    return true;
+                });
             }
             catch (Exception ex)
             {
                 LOG.e(nameof(StartLogging), ex);
+                return false;
             }
-            finally
-            {
-                await syncArtefact.FinalizeAsyncMethod(nameof(StartLogging), result);
-            }
-            return result;
         }
 
-        public async Task<bool> StopLogging()
+        public async Task StopLogging()
         {
-            await syncArtefact.PrepareAsyncMethod(nameof(StopLogging), Name);
-            bool result = false;
             try
             {
-                var logging = sensor.DataLogging;
-                if (logging != null)
+                await Run(nameof(StopLogging), Name, () =>
                 {
-                    await Task.Run(() => logging.StopLogging());
-                    result = true;
-                }
+                    sensor.DataLogging.StopLogging();
+                    return true;
+                });
             }
             catch (Exception ex)
             {
                 LOG.e(nameof(StopLogging), ex);
             }
-            finally
-            {
-                await syncArtefact.FinalizeAsyncMethod(nameof(StopLogging), result);
-            }
-            return result;
         }
 
         #endregion

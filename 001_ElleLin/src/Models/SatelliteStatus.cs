@@ -63,13 +63,7 @@ namespace ElleLin.Models
         public int PRN
         {
             get => prn;
-            set
-            {
-                if (Set(ref prn, value))
-                {
-                    OnPropertyChanged(nameof(PRNLabel));
-                }
-            }
+            set => Set(ref prn, value);
         }
 
         /// <summary>The chart's axis label, e.g. "12".</summary>
@@ -90,13 +84,7 @@ namespace ElleLin.Models
         public double SNR1
         {
             get => snr1;
-            set
-            {
-                if (Set(ref snr1, value))
-                {
-                    OnPropertyChanged(nameof(ClampedSNR1));
-                }
-            }
+            set => Set(ref snr1, value);
         }
 
         /// <summary>SNR1 kept within the chart's axis, 0 to 100.</summary>

@@ -18,8 +18,6 @@ namespace ElleLin.Services
     public class SatelliteManager : INotifyPropertyChanged
     {
         private Instrument instrument;
-        private int satelliteCountSeen;
-        private int satelliteCountUsed;
 
         public event PropertyChangedEventHandler PropertyChanged;
 
@@ -28,12 +26,11 @@ namespace ElleLin.Services
         public SatelliteManager()
         {
             AppState.CurrentInstrumentChanged += OnCurrentInstrumentChanged;
-            Follow(AppState.CurrentInstrument);
         }
 
-        public int SatelliteCountSeen => satelliteCountSeen;
+        public int SatelliteCountSeen => Satellites.Count;
 
-        public int SatelliteCountUsed => satelliteCountUsed;
+        public int SatelliteCountUsed => Satellites.Count(s => s.IsUsed);
 
         private void OnCurrentInstrumentChanged(object sender, EventArgs e)
         {
@@ -49,11 +46,6 @@ namespace ElleLin.Services
 
         private void Follow(Instrument next)
         {
-            if (next == instrument)
-            {
-                Refresh();
-                return;
-            }
             if (instrument != null)
             {
                 instrument.SatellitesChanged -= OnSatellitesChanged;
@@ -126,8 +118,6 @@ namespace ElleLin.Services
                     changed |= before != (status.Azimuth, status.Elevation, status.SNR1, status.SNR2, status.SNR5, status.Flags);
                 }
             }
-            satelliteCountUsed = Satellites.Count(s => s.IsUsed);
-            satelliteCountSeen = Satellites.Count;
             if (!changed)
             {
                 return;

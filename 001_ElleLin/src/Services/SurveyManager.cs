@@ -1,6 +1,5 @@
 using System;
 using System.ComponentModel;
-using System.Linq;
 using System.Threading.Tasks;
 using ElleLin.Models;
 using Trimble.Ssi.Connection;
@@ -28,12 +27,6 @@ namespace ElleLin.Services
 
         /// <summary>Raised (sender: the survey manager) when CurrentSurveyState is set to a new value.</summary>
         public static event EventHandler CurrentSurveyStateChanged;
-
-        public SurveyManager()
-        {
-            AppState.CurrentInstrumentChanged += OnCurrentInstrumentChanged;
-            Follow(AppState.CurrentInstrument);
-        }
 
         public SurveyState CurrentSurveyState
         {
@@ -81,49 +74,31 @@ namespace ElleLin.Services
             {
                 return false;
             }
-            if (CurrentSurveyState == SurveyState.Empty)
-            {
-                loggedBefore = TimeSpan.Zero;
-            }
-            MeasuringStarted = DateTime.Now;
             settings.LastSessionInfoValid = true;
+            MeasuringStarted = DateTime.Now;
             CurrentSurveyState = SurveyState.Measuring;
             return true;
         }
 
         /// <summary>
-        /// Ends the survey: logging stops on the receiver (if it is still connected), state Empty.
+        /// Ends the survey: logging stops on the receiver (if it is still connected), state Empty, and
+        /// the last session is no longer valid.
         /// </summary>
         public async Task StopSurvey()
         {
-            foreach (var current in new[] { AppState.CurrentInstrument, instrument }.Distinct())
+            if (instrument != null && instrument.IsLogging)
             {
-                if (current != null && current.IsLogging)
-                {
-                    await current.StopLogging();
-                }
+                await instrument.StopLogging();
             }
+            Settings.Instance.LastSessionInfoValid = false;
             MeasuringStarted = null;
             loggedBefore = TimeSpan.Zero;
-            Settings.Instance.LastSessionInfoValid = false;
             CurrentSurveyState = SurveyState.Empty;
         }
 
-        private void OnCurrentInstrumentChanged(object sender, EventArgs e)
-        {
-            // AppState.Init makes a new manager at each app start; an old one lets go.
-            if (AppState.SurveyManager != null && AppState.SurveyManager != this)
-            {
-                AppState.CurrentInstrumentChanged -= OnCurrentInstrumentChanged;
-                Follow(null);
-                return;
-            }
-            if (AppState.CurrentInstrument != null)
-            {
-                Follow(AppState.CurrentInstrument);
-            }
-        }
-
+        /// <summary>
+        /// Follows the instrument that the survey logs on.
+        /// </summary>
         private void Follow(Instrument next)
         {
             if (next == instrument)
@@ -135,10 +110,7 @@ namespace ElleLin.Services
                 instrument.PropertyChanged -= OnInstrumentPropertyChanged;
             }
             instrument = next;
-            if (instrument != null)
-            {
-                instrument.PropertyChanged += OnInstrumentPropertyChanged;
-            }
+            instrument.PropertyChanged += OnInstrumentPropertyChanged;
         }
 
         /// <summary>

@@ -20,13 +20,11 @@ namespace ElleLin.ViewModels
         {
             Title = "measure_point".Translate();
             SurveyManager.CurrentSurveyStateChanged += OnSurveyStateChanged;
-            if (AppState.SatelliteManager != null)
-                AppState.SatelliteManager.PropertyChanged += OnSatellitesChanged;
+            AppState.SatelliteManager.PropertyChanged += OnSatellitesChanged;
             StartTimer();
         }
 
-        public SurveyManager.SurveyState State =>
-            AppState.SurveyManager?.CurrentSurveyState ?? SurveyManager.SurveyState.Empty;
+        public SurveyManager.SurveyState State => AppState.SurveyManager.CurrentSurveyState;
 
         public string StateText
         {
@@ -46,10 +44,9 @@ namespace ElleLin.ViewModels
         public bool CanStop => State != SurveyManager.SurveyState.Empty;
 
         public string SatellitesUsed =>
-            AppState.SatelliteManager == null ? "--" : $"{AppState.SatelliteManager.SatelliteCountUsed} / {AppState.SatelliteManager.SatelliteCountSeen}";
+            $"{AppState.SatelliteManager.SatelliteCountUsed} / {AppState.SatelliteManager.SatelliteCountSeen}";
 
-        public string LoggingTime =>
-            (AppState.SurveyManager?.LoggingTime ?? TimeSpan.Zero).ToString(@"hh\:mm\:ss");
+        public string LoggingTime => AppState.SurveyManager.LoggingTime.ToString(@"hh\:mm\:ss");
 
         public double AntennaHeight
         {
@@ -64,7 +61,6 @@ namespace ElleLin.ViewModels
 
         public async Task ResumeSurvey()
         {
-            if (AppState.SurveyManager == null) return;
             if (!await AppState.SurveyManager.ResumeSurvey(AntennaHeight))
                 LOG.i("Survey not resumed");
             Refresh();
@@ -72,7 +68,6 @@ namespace ElleLin.ViewModels
 
         public async Task StopSurvey()
         {
-            if (AppState.SurveyManager == null) return;
             await AppState.SurveyManager.StopSurvey();
             Refresh();
         }
@@ -82,9 +77,10 @@ namespace ElleLin.ViewModels
             Device.BeginInvokeOnMainThread(Refresh);
         }
 
+        // raised on the main thread
         private void OnSatellitesChanged(object sender, PropertyChangedEventArgs e)
         {
-            Device.BeginInvokeOnMainThread(() => OnPropertyChanged(nameof(SatellitesUsed)));
+            OnPropertyChanged(nameof(SatellitesUsed));
         }
 
         private void Refresh()

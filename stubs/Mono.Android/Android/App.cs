@@ -11,14 +11,12 @@ namespace Android.App
     {
         public string Label { get; set; }
         public bool MainLauncher { get; set; }
-        public string Theme { get; set; }
     }
 
     public class Activity : Context
     {
         protected virtual void OnCreate(Bundle savedInstanceState)
         {
-            Host.CurrentActivity = this;
         }
 
         /// <summary>Entry point for the host: runs OnCreate as Android does when it starts the activity.</summary>
@@ -31,8 +29,6 @@ namespace Android.App
         public virtual void OnBackPressed()
         {
         }
-
-        public void RunOnUiThread(Action action) => Host.Post(action);
     }
 
     public static class Application
@@ -43,26 +39,17 @@ namespace Android.App
 
     public class DialogClickEventArgs : EventArgs
     {
-        public DialogClickEventArgs(int which)
-        {
-            Which = which;
-        }
-
-        public int Which { get; }
     }
 
     public class AlertDialog : Java.Lang.Object
     {
+        /// <summary>The app's dialogs are all not cancelable: only a button closes them.</summary>
         public class Builder : Java.Lang.Object
         {
             readonly HostDialog _dialog = new HostDialog();
-            readonly List<EventHandler<DialogClickEventArgs>> _handlers = new List<EventHandler<DialogClickEventArgs>>();
-
-            readonly List<int> _which = new List<int>();
 
             public Builder(Context context)
             {
-                _dialog.OnButton = i => _handlers[i]?.Invoke(this, new DialogClickEventArgs(_which[i]));
             }
 
             public Builder SetTitle(string title)
@@ -77,29 +64,19 @@ namespace Android.App
                 return this;
             }
 
-            public Builder SetPositiveButton(string text, EventHandler<DialogClickEventArgs> handler) => AddButton(text, handler, -1);
+            public Builder SetPositiveButton(string text, EventHandler<DialogClickEventArgs> handler) => AddButton(text, handler);
 
-            public Builder SetNegativeButton(string text, EventHandler<DialogClickEventArgs> handler) => AddButton(text, handler, -2);
+            public Builder SetNegativeButton(string text, EventHandler<DialogClickEventArgs> handler) => AddButton(text, handler);
 
-            public Builder SetCancelable(bool cancelable)
+            public Builder SetCancelable(bool cancelable) => this;
+
+            Builder AddButton(string text, EventHandler<DialogClickEventArgs> handler)
             {
-                _dialog.Cancelable = cancelable;
+                _dialog.Buttons.Add((text, () => handler?.Invoke(this, new DialogClickEventArgs())));
                 return this;
             }
 
-            Builder AddButton(string text, EventHandler<DialogClickEventArgs> handler, int which)
-            {
-                _dialog.Buttons.Add(text);
-                _handlers.Add(handler);
-                _which.Add(which);
-                return this;
-            }
-
-            public AlertDialog Show()
-            {
-                Host.ShowDialog(_dialog);
-                return new AlertDialog();
-            }
+            public void Show() => Host.ShowDialog(_dialog);
         }
     }
 
@@ -108,26 +85,13 @@ namespace Android.App
     {
         public string Title { get; set; }
         public string Message { get; set; }
-        public List<string> Buttons { get; } = new List<string>();
-        public bool Cancelable { get; set; } = true;
-
-        /// <summary>Called on the main thread with the index of the pressed button.</summary>
-        public Action<int> OnButton { get; set; }
-
-        /// <summary>Called on the main thread when the dialog is dismissed with back.</summary>
-        public Action OnCancel { get; set; }
+        public List<(string Text, Action OnPress)> Buttons { get; } = new List<(string, Action)>();
 
         /// <summary>Closes the dialog and runs the button's handler (call on the main thread).</summary>
         public void Press(int index)
         {
             Host.Dialogs.Remove(this);
-            OnButton?.Invoke(index);
-        }
-
-        public void Cancel()
-        {
-            Host.Dialogs.Remove(this);
-            OnCancel?.Invoke();
+            Buttons[index].OnPress();
         }
     }
 }

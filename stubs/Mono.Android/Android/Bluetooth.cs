@@ -13,7 +13,6 @@ namespace Android.Bluetooth
     public class BluetoothAdapter : Java.Lang.Object
     {
         public const string ActionDiscoveryFinished = "android.bluetooth.adapter.action.DISCOVERY_FINISHED";
-        public const string ActionDiscoveryStarted = "android.bluetooth.adapter.action.DISCOVERY_STARTED";
 
         static readonly BluetoothAdapter Adapter = new BluetoothAdapter();
         int _discovery;
@@ -22,7 +21,7 @@ namespace Android.Bluetooth
 
         public bool IsEnabled => Host.BluetoothEnabled;
 
-        public bool IsDiscovering { get; private set; }
+        bool _discovering;
 
         public bool Enable()
         {
@@ -39,7 +38,7 @@ namespace Android.Bluetooth
             if (!IsEnabled)
                 return false;
             int id = Interlocked.Increment(ref _discovery);
-            IsDiscovering = true;
+            _discovering = true;
             Host.BeginBusy();
             var thread = new Thread(() =>
             {
@@ -70,26 +69,22 @@ namespace Android.Bluetooth
         public bool CancelDiscovery()
         {
             Interlocked.Increment(ref _discovery);
-            if (IsDiscovering)
+            if (_discovering)
                 Finish();
             return true;
         }
 
         void Finish()
         {
-            IsDiscovering = false;
+            _discovering = false;
             Host.Broadcast(new Intent(ActionDiscoveryFinished));
         }
 
-        public BluetoothDevice GetRemoteDevice(string address)
-        {
-            var listed = ListedDevices().FirstOrDefault(d => string.Equals(d.Address, address, StringComparison.OrdinalIgnoreCase));
-            return listed ?? new BluetoothDevice(null, address);
-        }
+        public BluetoothDevice GetRemoteDevice(string address) => new BluetoothDevice(null, address);
 
         internal static List<BluetoothDevice> ListedDevices()
         {
-            var path = Host.Setting("ELLELIN_BT_DEVICES", "bt-devices.txt");
+            var path = Host.Setting("ELLELIN_BT_DEVICES");
             var list = new List<BluetoothDevice>();
             if (!File.Exists(path))
                 return list;
@@ -108,7 +103,7 @@ namespace Android.Bluetooth
         internal static void Reset()
         {
             Interlocked.Increment(ref Adapter._discovery);
-            Adapter.IsDiscovering = false;
+            Adapter._discovering = false;
         }
     }
 
@@ -128,8 +123,6 @@ namespace Android.Bluetooth
         public string Address { get; }
 
         public BluetoothSocket CreateRfcommSocketToServiceRecord(Java.Util.UUID uuid) => new BluetoothSocket(this);
-
-        public override string ToString() => Address;
     }
 
     public class BluetoothSocket : Java.Lang.Object
@@ -181,7 +174,6 @@ namespace Android.Provider
     public static class Settings
     {
         public const string ActionLocationSourceSettings = "android.settings.LOCATION_SOURCE_SETTINGS";
-        public const string ActionBluetoothSettings = "android.settings.BLUETOOTH_SETTINGS";
     }
 }
 
@@ -192,7 +184,6 @@ namespace Android
         public static class Permission
         {
             public const string AccessFineLocation = "android.permission.ACCESS_FINE_LOCATION";
-            public const string AccessCoarseLocation = "android.permission.ACCESS_COARSE_LOCATION";
             public const string AccessNetworkState = "android.permission.ACCESS_NETWORK_STATE";
             public const string Bluetooth = "android.permission.BLUETOOTH";
             public const string BluetoothAdmin = "android.permission.BLUETOOTH_ADMIN";

@@ -13,7 +13,7 @@ namespace Android.Content
 
         public Android.Content.Res.Resources Resources { get; } = new Android.Content.Res.Resources();
 
-        public virtual Java.Lang.Object GetSystemService(string name)
+        public Java.Lang.Object GetSystemService(string name)
         {
             switch (name)
             {
@@ -26,11 +26,10 @@ namespace Android.Content
             }
         }
 
-        public Intent RegisterReceiver(BroadcastReceiver receiver, IntentFilter filter)
+        public void RegisterReceiver(BroadcastReceiver receiver, IntentFilter filter)
         {
             lock (Android.App.Host.Receivers)
                 Android.App.Host.Receivers.Add((receiver, filter, this));
-            return null;
         }
 
         public void UnregisterReceiver(BroadcastReceiver receiver)
@@ -39,14 +38,11 @@ namespace Android.Content
                 Android.App.Host.Receivers.RemoveAll(r => r.Receiver == receiver);
         }
 
-        /// <summary>Settings screens are opened by the host: it notes it and switches that service on.</summary>
-        public virtual void StartActivity(Intent intent)
+        /// <summary>The location settings screen (the only one the app opens): the host notes it and switches location on.</summary>
+        public void StartActivity(Intent intent)
         {
             Android.App.Host.AddNotice("settings opened: " + intent.Action);
-            if (intent.Action == Android.Provider.Settings.ActionLocationSourceSettings)
-                Android.App.Host.LocationEnabled = true;
-            if (intent.Action == Android.Provider.Settings.ActionBluetoothSettings)
-                Android.App.Host.BluetoothEnabled = true;
+            Android.App.Host.LocationEnabled = true;
         }
     }
 
@@ -65,15 +61,9 @@ namespace Android.Content
             Action = action;
         }
 
-        public string Action { get; set; }
+        public string Action { get; }
 
-        public ActivityFlags Flags { get; private set; }
-
-        public Intent AddFlags(ActivityFlags flags)
-        {
-            Flags |= flags;
-            return this;
-        }
+        public Intent AddFlags(ActivityFlags flags) => this;
 
         public Intent PutExtra(string name, Java.Lang.Object value)
         {
@@ -91,16 +81,16 @@ namespace Android.Content
 
     public class IntentFilter : Java.Lang.Object
     {
-        internal readonly List<string> Actions = new List<string>();
+        readonly List<string> _actions = new List<string>();
 
         public IntentFilter(string action)
         {
-            Actions.Add(action);
+            _actions.Add(action);
         }
 
-        public void AddAction(string action) => Actions.Add(action);
+        public void AddAction(string action) => _actions.Add(action);
 
-        public bool HasAction(string action) => Actions.Contains(action);
+        public bool HasAction(string action) => _actions.Contains(action);
     }
 
     public interface ISharedPreferences
@@ -113,7 +103,6 @@ namespace Android.Content
     {
         ISharedPreferencesEditor PutString(string key, string value);
         void Apply();
-        bool Commit();
     }
 
     /// <summary>The app's default preferences, kept as JSON in ELLELIN_DATA/shared_prefs.json.</summary>
@@ -121,7 +110,7 @@ namespace Android.Content
     {
         static readonly object Gate = new object();
 
-        static string FilePath => Path.Combine(Android.App.Host.Setting("ELLELIN_DATA", "data"), "shared_prefs.json");
+        static string FilePath => Path.Combine(Android.App.Host.Setting("ELLELIN_DATA"), "shared_prefs.json");
 
         static Dictionary<string, string> Read()
         {
@@ -149,9 +138,7 @@ namespace Android.Content
                 return this;
             }
 
-            public void Apply() => Commit();
-
-            public bool Commit()
+            public void Apply()
             {
                 lock (Gate)
                 {
@@ -161,7 +148,6 @@ namespace Android.Content
                     Directory.CreateDirectory(Path.GetDirectoryName(FilePath));
                     File.WriteAllText(FilePath, JsonSerializer.Serialize(all));
                 }
-                return true;
             }
         }
     }
@@ -180,8 +166,6 @@ namespace Android.Util
     public class DisplayMetrics : Java.Lang.Object
     {
         public float Density => 2.0f;
-        public int WidthPixels => 720;
-        public int HeightPixels => 1280;
     }
 }
 

@@ -2,7 +2,6 @@
 // (activity, dialogs, notices, Bluetooth/location switches, keyboard focus, registered receivers).
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Threading;
 using Android.Content;
 
@@ -66,12 +65,8 @@ namespace Android.App
             Generation++;
         }
 
-        /// <summary>An env setting, or its default under ./elleLin-run of the working folder.</summary>
-        public static string Setting(string name, string defaultName)
-        {
-            var value = Environment.GetEnvironmentVariable(name);
-            return string.IsNullOrEmpty(value) ? Path.GetFullPath(Path.Combine("elleLin-run", defaultName)) : value;
-        }
+        /// <summary>A setting of the host (an environment variable, which the host sets when it starts the app).</summary>
+        public static string Setting(string name) => Environment.GetEnvironmentVariable(name);
 
         public static void AddNotice(string text)
         {

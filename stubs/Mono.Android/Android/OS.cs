@@ -13,13 +13,7 @@ namespace Android.OS
 
     public enum BuildVersionCodes
     {
-        P = 28,
-        Q = 29,
-        R = 30,
         S = 31,
-        SV2 = 32,
-        Tiramisu = 33,
-        UpsideDownCake = 34,
     }
 
     public static class Build
@@ -30,16 +24,15 @@ namespace Android.OS
 
         public static class VERSION
         {
-            /// <summary>The API level: ELLELIN_API_LEVEL, default 31.</summary>
-            public static BuildVersionCodes SdkInt =>
-                int.TryParse(System.Environment.GetEnvironmentVariable("ELLELIN_API_LEVEL"), out var level) ? (BuildVersionCodes)level : BuildVersionCodes.S;
+            /// <summary>The API level: ELLELIN_API_LEVEL.</summary>
+            public static BuildVersionCodes SdkInt => (BuildVersionCodes)int.Parse(Android.App.Host.Setting("ELLELIN_API_LEVEL"));
 
             public static string Release
             {
                 get
                 {
                     int level = (int)SdkInt;
-                    return level >= 31 ? (level - 19).ToString() : level >= 29 ? (level - 19).ToString() : level == 28 ? "9" : "8";
+                    return level >= 29 ? (level - 19).ToString() : level == 28 ? "9" : "8";
                 }
             }
 
@@ -49,9 +42,8 @@ namespace Android.OS
 
     public static class Environment
     {
-        /// <summary>The phone's external storage: ELLELIN_STORAGE, default ./elleLin-run/storage.</summary>
-        public static Java.IO.File ExternalStorageDirectory =>
-            new Java.IO.File(Android.App.Host.Setting("ELLELIN_STORAGE", "storage"));
+        /// <summary>The phone's external storage: ELLELIN_STORAGE.</summary>
+        public static Java.IO.File ExternalStorageDirectory => new Java.IO.File(Android.App.Host.Setting("ELLELIN_STORAGE"));
     }
 }
 

@@ -6,13 +6,11 @@ namespace Android.Views
     public enum Keycode
     {
         Back = 4,
-        Enter = 66,
     }
 
     public enum KeyEventActions
     {
         Down = 0,
-        Up = 1,
     }
 
     public class KeyEvent : Java.Lang.Object
@@ -37,9 +35,9 @@ namespace Android.Views
 
         public Android.Content.Context Context { get; }
 
-        public int Width { get; set; } = 688;
+        public int Width { get; } = 688;
 
-        public int Height { get; set; } = 96;
+        public int Height { get; } = 96;
 
         public Android.Graphics.Drawables.Drawable Background { get; set; }
 

@@ -1,14 +1,10 @@
 // Stand-in for the Java types of Mono.Android (Java.Lang, Java.IO, Java.Util) that the app calls.
 using System;
-using System.Globalization;
 
 namespace Java.Lang
 {
-    public class Object : IDisposable
+    public class Object
     {
-        public void Dispose()
-        {
-        }
     }
 }
 
@@ -22,8 +18,6 @@ namespace Java.IO
         }
 
         public string AbsolutePath { get; }
-
-        public string Path => AbsolutePath;
     }
 
     public class IOException : Exception
@@ -38,35 +32,23 @@ namespace Java.Util
 {
     public class UUID : Java.Lang.Object
     {
-        readonly Guid _guid;
-
-        UUID(Guid guid)
-        {
-            _guid = guid;
-        }
-
-        public static UUID FromString(string uuid) => new UUID(Guid.Parse(uuid));
-
-        public override string ToString() => _guid.ToString();
+        public static UUID FromString(string uuid) => new UUID();
     }
 
     public class Locale : Java.Lang.Object
     {
-        public Locale(string language, string country)
+        Locale(string language, string country)
         {
             Language = language;
             Country = country;
         }
 
-        /// <summary>The phone's language: ELLELIN_LANGUAGE (e.g. de-DE, zh-TW), default de-DE.</summary>
+        /// <summary>The phone's language: ELLELIN_LANGUAGE (e.g. de-DE, zh-TW).</summary>
         public static Locale Default
         {
             get
             {
-                var name = System.Environment.GetEnvironmentVariable("ELLELIN_LANGUAGE");
-                if (string.IsNullOrWhiteSpace(name))
-                    name = "de-DE";
-                var parts = name.Replace('_', '-').Split('-');
+                var parts = Android.App.Host.Setting("ELLELIN_LANGUAGE").Replace('_', '-').Split('-');
                 return new Locale(parts[0].ToLowerInvariant(), parts.Length > 1 ? parts[1].ToUpperInvariant() : "");
             }
         }
@@ -74,7 +56,5 @@ namespace Java.Util
         public string Language { get; }
 
         public string Country { get; }
-
-        public override string ToString() => Country == "" ? Language : Language + "_" + Country;
     }
 }

@@ -12,49 +12,27 @@ namespace Xamarin.Essentials
 {
     public enum PermissionStatus
     {
-        Unknown,
         Denied,
-        Disabled,
         Granted,
-        Restricted,
     }
 
     public static class Permissions
     {
-        public static Task<PermissionStatus> CheckStatusAsync<T>() where T : BasePermission, new() => new T().CheckStatusAsync();
-
-        public static Task<PermissionStatus> RequestAsync<T>() where T : BasePermission, new() => new T().RequestAsync();
-
-        public abstract class BasePermission
-        {
-            public abstract Task<PermissionStatus> CheckStatusAsync();
-
-            public abstract Task<PermissionStatus> RequestAsync();
-        }
+        public static Task<PermissionStatus> RequestAsync<T>() where T : BasePlatformPermission, new() => new T().RequestAsync();
 
         public class RequestResult
         {
-            public string[] Permissions { get; set; }
-
             public Permission[] GrantResults { get; set; }
         }
 
-        public class BasePlatformPermission : BasePermission
+        /// <summary>The app's permissions override all of it; they check and ask through DoCheck and DoRequest.</summary>
+        public abstract class BasePlatformPermission
         {
-            public virtual (string androidPermission, bool isRuntime)[] RequiredPermissions => new (string, bool)[0];
+            public abstract (string androidPermission, bool isRuntime)[] RequiredPermissions { get; }
 
-            public override Task<PermissionStatus> CheckStatusAsync() =>
-                Task.FromResult(RequiredPermissions.All(p => DoCheck(p.androidPermission) == PermissionStatus.Granted)
-                    ? PermissionStatus.Granted
-                    : PermissionStatus.Denied);
+            public abstract Task<PermissionStatus> CheckStatusAsync();
 
-            public override async Task<PermissionStatus> RequestAsync()
-            {
-                if (await CheckStatusAsync() == PermissionStatus.Granted)
-                    return PermissionStatus.Granted;
-                var result = await DoRequest(RequiredPermissions.Select(p => p.androidPermission).ToArray());
-                return result.GrantResults.All(r => r == Permission.Granted) ? PermissionStatus.Granted : PermissionStatus.Denied;
-            }
+            public abstract Task<PermissionStatus> RequestAsync();
 
             protected PermissionStatus DoCheck(string androidPermission) =>
                 PermissionHost.IsGranted(androidPermission) ? PermissionStatus.Granted : PermissionStatus.Denied;
@@ -76,7 +54,7 @@ namespace Xamarin.Essentials
             Android.Manifest.Permission.Bluetooth, Android.Manifest.Permission.BluetoothAdmin,
         };
 
-        static string GrantedFile => Path.Combine(Host.Setting("ELLELIN_DATA", "data"), "granted_permissions.txt");
+        static string GrantedFile => Path.Combine(Host.Setting("ELLELIN_DATA"), "granted_permissions.txt");
 
         static HashSet<string> Granted() =>
             File.Exists(GrantedFile) ? new HashSet<string>(File.ReadAllLines(GrantedFile)) : new HashSet<string>();
@@ -95,31 +73,15 @@ namespace Xamarin.Essentials
             File.WriteAllLines(GrantedFile, granted);
             return new Permissions.RequestResult
             {
-                Permissions = permissions,
                 GrantResults = permissions.Select(p => declared.Contains(p) ? Permission.Granted : Permission.Denied).ToArray(),
             };
         }
 
-        /// <summary>The uses-permission names of the AndroidManifest.xml next to the app (or under Properties/).</summary>
+        /// <summary>The uses-permission names of the app's Properties/AndroidManifest.xml (copied next to the app).</summary>
         static HashSet<string> Declared()
         {
-            var folders = new List<string> { AppContext.BaseDirectory };
-            var app = AppDomain.CurrentDomain.GetAssemblies().FirstOrDefault(a => a.GetName().Name == "ElleLin");
-            if (app != null && app.Location != "")
-                folders.Insert(0, Path.GetDirectoryName(app.Location));
-            foreach (var folder in folders)
-            {
-                foreach (var path in new[] { Path.Combine(folder, "AndroidManifest.xml"), Path.Combine(folder, "Properties", "AndroidManifest.xml") })
-                {
-                    if (File.Exists(path))
-                    {
-                        var text = File.ReadAllText(path);
-                        return new HashSet<string>(Regex.Matches(text, @"<uses-permission[^>]*android:name=""([^""]+)""")
-                            .Select(m => m.Groups[1].Value));
-                    }
-                }
-            }
-            return new HashSet<string>();
+            var text = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Properties", "AndroidManifest.xml"));
+            return new HashSet<string>(Regex.Matches(text, @"<uses-permission[^>]*android:name=""([^""]+)""").Select(m => m.Groups[1].Value));
         }
     }
 
@@ -128,19 +90,16 @@ namespace Xamarin.Essentials
         public ShareFile(string fullPath)
         {
             FullPath = fullPath;
-            FileName = Path.GetFileName(fullPath);
         }
 
         public string FullPath { get; }
-
-        public string FileName { get; }
     }
 
     public class ShareMultipleFilesRequest
     {
         public string Title { get; set; }
 
-        public List<ShareFile> Files { get; set; } = new List<ShareFile>();
+        public List<ShareFile> Files { get; set; }
     }
 
     public static class Share
@@ -148,7 +107,7 @@ namespace Xamarin.Essentials
         /// <summary>The share sheet: the host shows the title and the files.</summary>
         public static Task RequestAsync(ShareMultipleFilesRequest request)
         {
-            Host.AddNotice("share sheet: " + request.Title + ": " + string.Join(", ", (request.Files ?? new List<ShareFile>()).Select(f => f.FullPath)));
+            Host.AddNotice("share sheet: " + request.Title + ": " + string.Join(", ", request.Files.Select(f => f.FullPath)));
             return Task.CompletedTask;
         }
     }

@@ -52,27 +52,15 @@ namespace Xamarin.Forms.Platform.Android
             Platform.Sync();
         }
 
-        /// <summary>Back: dialog, popup, open flyout, then the pages' own back handling (pops navigation).</summary>
         public override void OnBackPressed() => Platform.BackPressed();
     }
 
     public class ElementChangedEventArgs<TElement> : EventArgs where TElement : Element
     {
-        public ElementChangedEventArgs(TElement oldElement, TElement newElement)
-        {
-            OldElement = oldElement;
-            NewElement = newElement;
-        }
-
-        public TElement OldElement { get; }
-
-        public TElement NewElement { get; }
     }
 
     public interface IVisualElementRenderer
     {
-        VisualElement Element { get; }
-
         void SetElement(VisualElement element);
     }
 
@@ -96,22 +84,17 @@ namespace Xamarin.Forms.Platform.Android
 
         public Entry Element { get; private set; }
 
-        VisualElement IVisualElementRenderer.Element => Element;
-
         public FormsEditText Control { get; private set; }
 
         protected virtual FormsEditText CreateNativeControl() => new FormsEditText(Context);
 
+        /// <summary>Called once: the platform makes a renderer per entry.</summary>
         public void SetElement(VisualElement element)
         {
-            var old = Element;
-            if (old != null)
-                old.PropertyChanged -= OnElementPropertyChanged;
             Element = (Entry)element;
-            if (Control == null)
-                Control = CreateNativeControl();
+            Control = CreateNativeControl();
             Element.PropertyChanged += OnElementPropertyChanged;
-            OnElementChanged(new ElementChangedEventArgs<Entry>(old, Element));
+            OnElementChanged(new ElementChangedEventArgs<Entry>());
         }
 
         protected virtual void OnElementChanged(ElementChangedEventArgs<Entry> e)
@@ -148,17 +131,16 @@ namespace Xamarin.Forms.Platform.Android
             if (type != null && typeof(IVisualElementRenderer).IsAssignableFrom(type))
                 renderer = Activator.CreateInstance(type, (Context)Host.CurrentActivity);
             Attached.Add(element, renderer ?? new object());
-            if (IsPlatformEnabled != null && !(bool)IsPlatformEnabled.GetValue(element))
-                IsPlatformEnabled.SetValue(element, true);
+            IsPlatformEnabled.SetValue(element, true);
             (renderer as IVisualElementRenderer)?.SetElement(element);
-            element.FocusChangeRequested += (s, e) =>
+            if (element is Entry entry)
             {
-                if (element is Entry entry)
+                entry.FocusChangeRequested += (s, e) =>
                 {
                     SetFocus(entry, e.Focus);
                     e.Result = true;
-                }
-            };
+                };
+            }
         }
 
         /// <summary>Gives an entry focus (keyboard up) or takes it away (keyboard down).</summary>
@@ -222,47 +204,14 @@ namespace Xamarin.Forms.Platform.Android
                     page.SendAppearing();
             }
             _visible = now;
-            foreach (var page in AllPages())
-                Attach(page);
-        }
-
-        static IEnumerable<Page> AllPages()
-        {
-            var todo = new Stack<Page>();
-            if (Application.Current?.MainPage != null)
-                todo.Push(Application.Current.MainPage);
-            while (todo.Count > 0)
-            {
-                var page = todo.Pop();
-                yield return page;
-                if (page is NavigationPage nav)
-                    foreach (var p in nav.Navigation.NavigationStack)
-                        todo.Push(p);
-                if (page is FlyoutPage flyout)
-                {
-                    if (flyout.Flyout != null)
-                        todo.Push(flyout.Flyout);
-                    if (flyout.Detail != null)
-                        todo.Push(flyout.Detail);
-                }
-                if (page is MultiPage<Page> multi)
-                    foreach (var p in multi.Children)
-                        todo.Push(p);
-            }
         }
 
         /// <summary>Forgets the pages of an earlier app (the host restarts).</summary>
         public static void Reset() => _visible = new List<Page>();
 
+        /// <summary>Back (the host keeps it from open dialogs): popup, open flyout, then the pages' own back handling.</summary>
         public static void BackPressed()
         {
-            if (Host.Dialogs.Count > 0)
-            {
-                var dialog = Host.Dialogs[Host.Dialogs.Count - 1];
-                if (dialog.Cancelable)
-                    dialog.Cancel();
-                return;
-            }
             if (Host.Popups.Count > 0)
             {
                 var popup = Host.Popups[Host.Popups.Count - 1];
