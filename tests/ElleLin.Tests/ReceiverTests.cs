@@ -48,9 +48,8 @@ namespace ElleLin.Tests
 
             phone.Host.OnMain(() => Settings.Instance.BtNameFilter = false);
             File.WriteAllText(phone.DevicesFile, "R1234;02\nJBL;03\n");
-            screen = phone.Send("tap Scannen Sie");
-            Assert.Contains("- R1234", screen);
-            Assert.Contains("- JBL", screen);
+            phone.Send("tap Scannen Sie");
+            Assert.Contains("- R1234", phone.WaitFor("- JBL"));
         }
 
         [Fact]
@@ -69,7 +68,8 @@ namespace ElleLin.Tests
             Assert.DoesNotContain("- R10 Rover", phone.Send("tap Nein"));
             phone.Send("tap Scannen Sie");
             phone.WaitFor("Bluetooth ist ausgeschaltet");
-            Assert.Contains("- R10 Rover", phone.Send("tap Ja"));
+            phone.Send("tap Ja");
+            phone.WaitFor("- R10 Rover");
             Assert.True(Android.App.Host.BluetoothEnabled);
         }
 
