@@ -81,8 +81,8 @@ namespace ElleLin.Tests
             phone.Start();
             var screen = phone.Send("tap R10 Rover");
             screen = screen.Contains("toast: Interner Fehler") ? screen : phone.WaitFor("toast: Interner Fehler");
-            Assert.Contains("popup: (StartingSurveyPopup)", screen);
             Assert.Null(phone.Host.OnMain(() => AppState.CurrentInstrument));
+            Assert.StartsWith("== Empfängerverwaltung (ReceiverConnectPage) ==", phone.WaitFor("Sie haben noch keine Geräte verbunden"));
         }
 
         [Fact]

@@ -212,10 +212,11 @@ namespace ElleLin.Services
             }
 
             // A null result means creation already failed and has been reported, so there is
-            // nothing to connect.
+            // nothing to connect; the receiver stays disconnected, which closes the connecting popup.
             var instrument = await CreateNewInstrument("Trimble.Ssi.Driver.CarpoBased.Driver.RSeries.Android");
             if (instrument == null)
             {
+                instrumentInfo.ConnectionState = ConnectionState.Disconnected;
                 return;
             }
 
