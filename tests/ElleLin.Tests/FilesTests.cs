@@ -4,6 +4,8 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using ElleLin.Models;
+using ElleLin.ViewModels;
+using Xamarin.Forms;
 using Xunit;
 
 namespace ElleLin.Tests
@@ -106,9 +108,11 @@ namespace ElleLin.Tests
         }
 
         [Fact]
-        public void SharingCopiesTheSelectedFilesIntoTempAndLeavesOutAFailedCopy()
+        public void SharingCopiesTheSelectedFilesIntoTempLeavesOutAFailedCopyAndBackCancelsTheRest()
         {
-            using var phone = Phone.Connected("", "", ("A.txt", "alpha"), ("B.txt", "b"), ("C.txt", "c"));
+            var big = new string('d', 16 << 20);
+            using var phone = Phone.Connected("", "", ("A.txt", "alpha"), ("B.txt", "b"), ("C.txt", "c"), ("D.txt", big), ("E.txt", big));
+            EmailDataFilesViewModel Shown() => (EmailDataFilesViewModel)((NavigationPage)Application.Current.MainPage).Navigation.NavigationStack.Last().BindingContext;
             Open(phone, "Daten freigeben", "C.txt");
             Assert.Contains("toast: Bitte wählen Sie zuerst mindestens eine Datei aus", phone.Send("tap ShareButton"));
 
@@ -121,6 +125,17 @@ namespace ElleLin.Tests
             Assert.Contains("share sheet: E-Mail ElleLin: " + Path.Combine(temp, "A.txt") + "\n", screen);
             Assert.Equal("alpha", File.ReadAllText(Path.Combine(temp, "A.txt")));
             Assert.False(File.Exists(Path.Combine(temp, "C.txt")));
+            Assert.DoesNotContain(phone.Host.OnMain(() => Shown().AvailableReceiverFiles.ToList()), f => f.IsSelected);
+
+            phone.Send("tap D.txt");
+            phone.Send("tap E.txt");
+            var share = Task.Run(() => phone.Send("tap ShareButton"));
+            phone.WaitFor("Kataloge importieren");
+            var back = phone.Send("back");
+            ReceiverTests.WaitUntil(phone, () => !Shown().Running);
+            Assert.DoesNotContain("share sheet", share.Result + back + phone.Host.TakeScreen());
+            var second = new FileInfo(Path.Combine(temp, "E.txt"));
+            Assert.False(second.Exists && second.Length == big.Length);
         }
 
         [Fact]

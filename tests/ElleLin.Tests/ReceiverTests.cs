@@ -56,6 +56,7 @@ namespace ElleLin.Tests
         public void ScanAsksToSwitchOnLocationAndBluetooth()
         {
             using var phone = new Phone("R10 Rover;01\n");
+            phone.WaitFor("- R10 Rover\n[Scannen Sie nach Empfänger]");
             Android.App.Host.LocationEnabled = false;
             phone.Send("tap Scannen Sie");
             phone.WaitFor("Android-Standortberechtigung");

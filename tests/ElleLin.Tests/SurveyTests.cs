@@ -1,3 +1,4 @@
+using System.Collections.Concurrent;
 using System.IO;
 using System.Linq;
 using System.Threading;
@@ -19,8 +20,10 @@ namespace ElleLin.Tests
         static string[] Logs(Phone phone) =>
             Directory.GetFiles(Path.Combine(phone.Receivers, "00-11-22-33-44-55", "files"), "LOG_*.txt").OrderBy(f => f).ToArray();
 
-        static bool MenuIsRecording(Phone phone) => phone.Host.OnMain(() =>
-            ((MenuFlyoutViewModel)((FlyoutPage)((NavigationPage)Application.Current.MainPage).RootPage).Flyout.BindingContext).IsRecording);
+        static MenuFlyoutViewModel Menu() =>
+            (MenuFlyoutViewModel)((FlyoutPage)((NavigationPage)Application.Current.MainPage).RootPage).Flyout.BindingContext;
+
+        static bool MenuIsRecording(Phone phone) => phone.Host.OnMain(() => Menu().IsRecording);
 
         static SurveyPage Top(Phone phone) =>
             phone.Host.OnMain(() => (SurveyPage)((NavigationPage)Application.Current.MainPage).Navigation.NavigationStack.Last());
@@ -29,11 +32,14 @@ namespace ElleLin.Tests
         public void ResumeLogsOnTheReceiverALostConnectionWaitsAndStopEndsIt()
         {
             using var phone = Phone.Connected("", "Gps 5 90 45 40 30 0 1\n");
+            var told = new ConcurrentQueue<string>();
+            phone.Host.OnMain(() => Menu().PropertyChanged += (s, e) => told.Enqueue(e.PropertyName));
             phone.Send("type AntennaHeight 1.5");
             phone.Send("tap Umfrage fortsetzen");
             phone.WaitFor("Umfrage läuft");
             Assert.True(SpinWait.SpinUntil(() => !phone.Host.Screen().Contains("00:00:00"), 15000), "the time does not run");
             Assert.True(MenuIsRecording(phone));
+            Assert.Contains(nameof(MenuFlyoutViewModel.IsRecording), told);
             Assert.Contains("antenna_height=1.5", File.ReadAllText(Logs(phone).Single()));
 
             File.WriteAllText(phone.DevicesFile, "");
@@ -41,6 +47,7 @@ namespace ElleLin.Tests
             phone.WaitFor("0 / 0");
             File.WriteAllText(phone.DevicesFile, Device);
             phone.WaitFor("1 / 1");
+            ReceiverTests.WaitUntil(phone, () => told.Contains(nameof(MenuFlyoutViewModel.IsConnected)));
             phone.Send("tap Umfrage fortsetzen");
             phone.WaitFor("Umfrage läuft");
             Assert.Equal(2, Logs(phone).Length);

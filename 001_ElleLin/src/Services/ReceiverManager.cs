@@ -282,6 +282,9 @@ namespace ElleLin.Services
 
                    AutoReconnectState = _isAutoConnectCancelled ? AutoConnectStates.None : AutoConnectStates.ConnectionFailed;
                }
+
+               // The failed instrument is not the current one: its later states are not the current info's.
+               instrument.PropertyChanged -= InstrumentOnPropertyChanged;
            }
        });
 

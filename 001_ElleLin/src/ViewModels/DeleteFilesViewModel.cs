@@ -76,7 +76,7 @@ namespace ElleLin.ViewModels
             }
             // Cleared after the loop, not during it, because removing items would break the
             // foreach over the same collection.
-            SelectedFiles.Clear();
+            ClearSelectedFiles();
         }
 
         public ICommand DeleteAllCommand => new Command(DeleteAllFiles);

@@ -19,6 +19,8 @@ namespace ElleLin.ViewModels
     /// </summary>
     class EmailDataFilesViewModel : ReceiverFilesViewModel
     {
+        private bool _importCancelled;
+
         public EmailDataFilesViewModel()
         {
             Title = "utilities_share_data_files".Translate();
@@ -36,6 +38,7 @@ namespace ElleLin.ViewModels
         private async void ExecuteShareCommand()
         {
             _running = true;
+            _importCancelled = false;
             // The Temp folder is created on demand under the platform storage location.
             var filePath = Path.Combine(DependencyService.Get<IOsSpecific>().StorageLocation, "Temp");
             if (!Directory.Exists(filePath))
@@ -47,6 +50,7 @@ namespace ElleLin.ViewModels
 
             foreach (var file in SelectedFiles)
             {
+                if (_importCancelled) break;
                 try
                 {
                     Popup = new StartingSurveyPopup("import_progress".Translate(), file.Filename);
@@ -56,8 +60,7 @@ namespace ElleLin.ViewModels
                     // name the copy writes.
                     var copiedFile = Path.Combine(filePath, file.Filename);
 
-                    // A copy that reports failure is left out of the share list and the file stays
-                    // selected.
+                    // A copy that reports failure is left out of the share list.
                     if (!await AppState.CurrentInstrument.CopyReceiverFile(file.FileObject, filePath)) continue;
                     shareFileList.Add(new ShareFile(copiedFile));
                     
@@ -73,10 +76,11 @@ namespace ElleLin.ViewModels
                 }
             }
 
-            SelectedFiles.Clear();
+            ClearSelectedFiles();
 
-            // The share sheet opens only when at least one copy succeeded.
-            if (shareFileList.Count > 0)
+            // The share sheet opens only when at least one copy succeeded and the run was not
+            // cancelled.
+            if (shareFileList.Count > 0 && !_importCancelled)
             {
                 ShareMultipleFilesRequest message = new ShareMultipleFilesRequest { Title = "email_title".Translate() + " ElleLin", Files = shareFileList };
                 await Share.RequestAsync(message);
@@ -85,12 +89,13 @@ namespace ElleLin.ViewModels
             _running = false;
         }
         /// <summary>
-        /// Only acts while a share run is going; errors from the cancel request are ignored and the
-        /// popup is always closed.
+        /// Only acts while a share run is going: it cancels the current copy and the rest of the
+        /// run; errors from the cancel request are ignored and the popup is always closed.
         /// </summary>
         public async void CancelImport()
         {
             if (!_running) return;
+            _importCancelled = true;
 
             try
             {

@@ -134,14 +134,15 @@ namespace ElleLin.ViewModels
 
         private void OnAppStateOnCurrentInstrumentChanged(object sender, EventArgs e)
         {
-            // The names raised here match no property of this class, so only bindings to those
-            // exact names respond.
+            // "OnCurrentInstrumentChanged" matches no property of this class: the flyout page
+            // listens for that exact name.
+            OnPropertyChanged(nameof(IsConnected));
             OnPropertyChanged("OnCurrentInstrumentChanged");
         }
 
         private void OnSurveyMeasuringStateChanged(object sender, EventArgs e)
         {
-            OnPropertyChanged("IsMeasuring");
+            OnPropertyChanged(nameof(IsRecording));
         }
     }
 }

@@ -49,13 +49,14 @@ namespace ElleLin.ViewModels
         protected ulong CachedMemory { get; set; }
 
         /// <summary>
-        /// Tells bindings about the selection and about the IsSelected property.
+        /// Deselects every selected file and tells bindings about the selection.
         /// </summary>
         public void ClearSelectedFiles()
         {
+            foreach (var file in _selectedFiles)
+                file.IsSelected = false;
             _selectedFiles.Clear();
             OnPropertyChanged("SelectedFiles");
-            OnPropertyChanged("IsSelected");
         }
 
         public ObservableCollection<ReceiverFileInfo> SelectedFiles
@@ -71,9 +72,10 @@ namespace ElleLin.ViewModels
         public ReceiverFilesViewModel()
         {
             SelectedFiles.Clear();
-            // Subscribes to the instrument info that exists at construction time; a later
+            // Subscribes to the instrument info that exists at construction time, if any; a later
             // replacement is not followed.
-            CurrentInstrumentInfo.PropertyChanged += ConnectionStateChanged;
+            if (CurrentInstrumentInfo != null)
+                CurrentInstrumentInfo.PropertyChanged += ConnectionStateChanged;
             CachedMemory = 0;
         }
 
@@ -92,6 +94,7 @@ namespace ElleLin.ViewModels
             // instrument leaves an empty list.
             if (_running) return;    
             AvailableReceiverFiles.Clear();
+            OnPropertyChanged("IsFilesAvailable");
 
             if (AppState.CurrentInstrument == null) return;
             if (!AppState.CurrentInstrument.IsConnected) return;

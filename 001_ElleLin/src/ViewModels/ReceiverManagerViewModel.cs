@@ -23,6 +23,7 @@ namespace ElleLin.ViewModels
     public class ReceiverManagerViewModel : BaseViewModel
     {
         private bool isScanningBT;
+        private InstrumentInfo followedInstrumentInfo;
 
         public ObservableCollection<InstrumentInfo> RecentInstruments { get; } =
             new ObservableCollection<InstrumentInfo>();
@@ -73,9 +74,11 @@ namespace ElleLin.ViewModels
             ConnectedInstruments.Clear();
             if (AppState.CurrentInstrumentInfo != null)
             {
-                // Unsubscribing before subscribing keeps one handler attached when the same
-                // instrument is set as current more than once.
-                AppState.CurrentInstrumentInfo.PropertyChanged -= OnAppStateOnCurrentInstrumentChanged;
+                // The previous current instrument is let go first, so only the current one is
+                // followed, with one handler, also when it is set as current more than once.
+                if (followedInstrumentInfo != null)
+                    followedInstrumentInfo.PropertyChanged -= OnAppStateOnCurrentInstrumentChanged;
+                followedInstrumentInfo = AppState.CurrentInstrumentInfo;
                 AppState.CurrentInstrumentInfo.PropertyChanged += OnAppStateOnCurrentInstrumentChanged;
                 if (AppState.CurrentInstrumentInfo.IsInstrumentConnected)
                 {

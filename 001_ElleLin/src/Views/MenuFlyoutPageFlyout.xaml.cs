@@ -90,8 +90,8 @@ namespace ElleLin.Views
         {
             if (e.PropertyName == "OnCurrentInstrumentChanged")
             {
-                // The view model reports an instrument change under this property name, not under
-                // IsConnected, so the XAML IsEnabled bindings alone do not cover it.
+                // The view model reports an instrument change under this property name; the row
+                // colours have no binding of their own, so they are set here with the lists.
                 SetUtitilitiesState(((MenuFlyoutViewModel)BindingContext).IsConnected == true);
             }
         }

@@ -130,18 +130,19 @@ namespace ElleLin.Views
                         case ConnectionState.Disconnected:
                             await _receiverMgrViewModel.ConnectingPopUp(null, instrument.ConnectionState);
                             // A queued receiver exists only when the user confirmed switching away
-                            // from a connected one. It is connected here and then cleared, so a
-                            // later Disconnected event does not reconnect it a second time.
+                            // from a connected one. It is cleared before it is connected, so a
+                            // later Disconnected event does not connect it a second time.
                             if (_instrumentInConnectQ != null)
                             {
+                                var queued = _instrumentInConnectQ;
+                                _instrumentInConnectQ = null;
                                 // wait 2 seconds to complete disconnect process & start new connect
-                                System.Threading.Thread.Sleep(2000);
+                                await Task.Delay(2000);
                                 // The previous session no longer applies once a different receiver
                                 // is about to be connected, so its stored session info is marked
                                 // invalid before connecting.
                                 Settings.Instance.LastSessionInfoValid = false;
-                                CheckAndConnect(_instrumentInConnectQ);
-                                _instrumentInConnectQ = null;
+                                CheckAndConnect(queued);
                             }
                             break;
                         case ConnectionState.Incompatible:

@@ -96,13 +96,13 @@ namespace ElleLin.Views
                 {
                     foreach (var item in items)
                     {
-                        // Anchor 15,15 is the centre of the 30-unit marker, so transforms act
-                        // about its middle.
+                        // Anchors are proportional: 0.5,0.5 is the centre of the 30-unit marker,
+                        // so transforms act about its middle.
                         Grid grid = new Grid
                         {
                             BindingContext = item,
-                            AnchorX = 15,
-                            AnchorY = 15
+                            AnchorX = 0.5,
+                            AnchorY = 0.5
                         };
 
                         grid.SetBinding(AbsoluteLayout.LayoutBoundsProperty, new Binding("CalculatedPosition"));
