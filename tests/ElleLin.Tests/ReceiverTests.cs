@@ -195,6 +195,9 @@ namespace ElleLin.Tests
             var attempts = FailedAttempts(phone);
             WaitUntil(phone, () => FailedAttempts(phone) > attempts);
             Assert.Contains("popup: (ConnectAlertPage)", phone.Host.Screen());
+            attempts = FailedAttempts(phone);
+            Thread.Sleep(2000);
+            Assert.InRange(FailedAttempts(phone) - attempts, 0, 1);
 
             File.WriteAllText(phone.DevicesFile, "R10 Rover;00:11:22:33:44:55\n");
             phone.WaitFor("SurveyPage");
