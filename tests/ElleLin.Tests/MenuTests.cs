@@ -60,10 +60,12 @@ namespace ElleLin.Tests
             connected.Send("back");
             Assert.DoesNotContain("(disabled)", connected.Send("menu"));
             Assert.Equal(Color.Gray, connected.Host.OnMain(() => Flyout().connectMenuItemsClr));
-            Assert.Contains("(ReceiverFilesPage) ==", connected.Send("tap Dateimanager"));
+            connected.Send("tap Dateimanager");
+            connected.WaitFor("(ReceiverFilesPage) ==");
             connected.Send("back");
             connected.Send("menu");
-            Assert.Contains("(EmailDataFilesPage) ==", connected.Send("tap Daten freigeben"));
+            connected.Send("tap Daten freigeben");
+            connected.WaitFor("(EmailDataFilesPage) ==");
             connected.Send("back");
             connected.Send("menu");
             connected.Send("tap Messpunkt");
