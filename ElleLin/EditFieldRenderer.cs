@@ -36,9 +36,9 @@ namespace ElleLin
 
         protected override FormsEditText CreateNativeControl()
         {
-            DLEditText DLEditText = new DLEditText(_context);
-            DLEditText.setOnEditTextKeyBackListener(this);
-            return DLEditText;
+            DLEditText editText = new DLEditText(_context);
+            editText.setOnEditTextKeyBackListener(this);
+            return editText;
         }
 
         protected override void OnElementChanged(Xamarin.Forms.Platform.Android.ElementChangedEventArgs<Xamarin.Forms.Entry> e)

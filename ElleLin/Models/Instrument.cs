@@ -124,7 +124,7 @@ namespace ElleLin.Models
             }
         }
 
-        public void NextStep_Disconnect()
+        public void Disconnect()
         {
             try
             {
@@ -234,7 +234,7 @@ namespace ElleLin.Models
 
         /// <summary>
         /// Deletes every file on the receiver (progress through OnReceiverFilesDeleteFilesProgress);
-        /// false when cancelled by CancelDelteAllFiles.
+        /// false when cancelled by CancelDeleteAllFiles.
         /// </summary>
         public Task<bool> DeleteAllFiles()
         {
@@ -242,7 +242,7 @@ namespace ElleLin.Models
                 () => sensor.ReceiverFiles.DeleteAllFiles((deleteAllCancel = new CancellationTokenSource()).Token));
         }
 
-        public Task CancelDelteAllFiles()
+        public Task CancelDeleteAllFiles()
         {
             deleteAllCancel?.Cancel();
             return Task.CompletedTask;

@@ -264,7 +264,7 @@ namespace ElleLin.Services
                if (instrument.IsConnected && !instrument.SupportsDataLogging)
                {
                    LOG.e("Instrument not supported: " + instrumentInfo.Name);
-                   instrument.NextStep_Disconnect();
+                   instrument.Disconnect();
                    _ = DependencyService.Get<IMessage>().MsgBox(instrumentInfo.Name, "hardware_not_supporting_catalyst".Translate());
                }
                else
@@ -393,7 +393,7 @@ namespace ElleLin.Services
                         break;
 
                     case ConnectionState.Connected:
-                        await Task.Run(() =>  instrument.NextStep_Disconnect());
+                        await Task.Run(() =>  instrument.Disconnect());
                         break;
 
                     case ConnectionState.ConnectionLost:

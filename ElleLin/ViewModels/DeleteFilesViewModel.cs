@@ -51,15 +51,15 @@ namespace ElleLin.ViewModels
                     
                     // A null file object skips the delete and the list stays unchanged for that
                     // entry.
-                    if (file.FileObject is { } curRecObj 
-                        && await AppState.CurrentInstrument.DeleteReceiverFile(curRecObj))
+                    if (file.FileObject is { } receiverFile 
+                        && await AppState.CurrentInstrument.DeleteReceiverFile(receiverFile))
                     {
                         // Single throws if the name is missing or appears twice; the catch below
                         // then logs it and deselects the file.
-                        AvailableReceiverFiles.Remove(AvailableReceiverFiles.Single(x => x.Filename == curRecObj.FileName));
+                        AvailableReceiverFiles.Remove(AvailableReceiverFiles.Single(x => x.Filename == receiverFile.FileName));
                         // Freed bytes go back into the cached free-memory count, so the label
                         // updates without asking the receiver again.
-                        CachedMemory += curRecObj.Size;
+                        CachedMemory += receiverFile.Size;
                         AvailableMemory = FormatSizeString(CachedMemory);
                     }
                 }
@@ -115,7 +115,7 @@ namespace ElleLin.ViewModels
             
             try
             {
-                await AppState.CurrentInstrument.CancelDelteAllFiles();
+                await AppState.CurrentInstrument.CancelDeleteAllFiles();
             }
             catch (Exception) { }
             finally

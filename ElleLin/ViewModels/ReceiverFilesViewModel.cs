@@ -107,21 +107,20 @@ namespace ElleLin.ViewModels
 
                 // Memory and files arrive together; the memory label is set before the file list
                 // is built.
-                var (memory, enumerable) = await AppState.CurrentInstrument.GetReceiverFiles();
-                var tmpList0 = new ObservableCollection<ReceiverFileInfo>();
-                var cacheMem = memory;
-                CachedMemory = cacheMem;
-                AvailableMemory = FormatSizeString(cacheMem);
-                foreach (var recObj in enumerable)
+                var (memory, receiverFiles) = await AppState.CurrentInstrument.GetReceiverFiles();
+                var files = new ObservableCollection<ReceiverFileInfo>();
+                CachedMemory = memory;
+                AvailableMemory = FormatSizeString(memory);
+                foreach (var receiverFile in receiverFiles)
                 {
                     var fileInfo = new ReceiverFileInfo
                     {
-                        Filename = recObj.FileName,
-                        Created = recObj.Created,
-                        FileObject = recObj,
-                        Size = FormatSizeString(recObj.Size)
+                        Filename = receiverFile.FileName,
+                        Created = receiverFile.Created,
+                        FileObject = receiverFile,
+                        Size = FormatSizeString(receiverFile.Size)
                     };
-                    tmpList0.Add(fileInfo);
+                    files.Add(fileInfo);
                 }
                 
                 // The new sorted collection, newest first, is assigned on the main thread; the
@@ -130,7 +129,7 @@ namespace ElleLin.ViewModels
                     Device.BeginInvokeOnMainThread(() =>
                     {
                          AvailableReceiverFiles = 
-                             new ObservableCollection<ReceiverFileInfo>(tmpList0.OrderByDescending(x => x.Created));
+                             new ObservableCollection<ReceiverFileInfo>(files.OrderByDescending(x => x.Created));
                     });
                 });
             }

@@ -56,10 +56,10 @@ namespace ElleLin.ViewModels
 
         private void FillRecentInstrumentList()
         {
-            foreach (var obj in AppState.RecentInstruments.OrderByDescending(instrument =>
+            foreach (var instrumentInfo in AppState.RecentInstruments.OrderByDescending(instrument =>
                 instrument.LastConnectedDateTime))
             {
-                RecentInstruments.Add(obj);
+                RecentInstruments.Add(instrumentInfo);
             }
         }
 

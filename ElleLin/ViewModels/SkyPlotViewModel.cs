@@ -85,14 +85,14 @@ namespace ElleLin.ViewModels
 
                 // The SNR axis runs from 0 to 100 in steps of 20. The series uses ClampedSNR1 so
                 // that bars stay within this range.
-                var SnrAxis = new LinearAxis
+                var snrAxis = new LinearAxis
                 {
                     Position = AxisPosition.Top,
                     Minimum = 0.0f,
                     MajorStep = 20.0f,
                     Maximum = 100.0f,
                 };
-                PlotModel.Axes.Add(SnrAxis);
+                PlotModel.Axes.Add(snrAxis);
             }
             catch (Exception ex)
             {
@@ -183,34 +183,34 @@ namespace ElleLin.ViewModels
 
                 // Satellites are grouped by type in ascending order. A snapshot is taken so that
                 // changes during the loop do not break the enumeration.
-                var btLst = Satellites.ToList().GroupBy(x => x.Type).OrderBy(x => x.Key).ToList();
+                var groups = Satellites.ToList().GroupBy(x => x.Type).OrderBy(x => x.Key).ToList();
 
-                foreach (var gone in SatelliteGroups.Where(g => btLst.All(l => l.Key != g.Type)).ToList())
+                foreach (var gone in SatelliteGroups.Where(g => groups.All(l => l.Key != g.Type)).ToList())
                     SatelliteGroups.Remove(gone);
 
-                foreach (var list in btLst)
+                foreach (var group in groups)
                 {
-                    if (SatelliteGroups.All(x => x.Type != list.Key))
+                    if (SatelliteGroups.All(x => x.Type != group.Key))
                     {
                         // The number of groups with a lower type is the insert position, which
                         // keeps the groups sorted. For example, with types 0 and 3 present, type 2
                         // goes in at index 1.
-                        int index = SatelliteGroups.Count(x => x.Type < list.Key);
+                        int index = SatelliteGroups.Count(x => x.Type < group.Key);
 
                         // A new group starts empty and is filled below like the existing ones.
-                        var s = new SatelliteGroup()
+                        var newGroup = new SatelliteGroup()
                         {
-                            Type = list.Key,
+                            Type = group.Key,
                             IsExpanded = false,
-                            Color = SatelliteStatus.ColorFromType(list.Key),
+                            Color = SatelliteStatus.ColorFromType(group.Key),
                         };
-                        SatelliteGroups.Insert(index,s);
+                        SatelliteGroups.Insert(index,newGroup);
                     }
                     {
-                        var satGrp = SatelliteGroups.Single(x => x.Type == list.Key);
+                        var satGrp = SatelliteGroups.Single(x => x.Type == group.Key);
                         int satIndex = 0;
                         // update / insert
-                        foreach (var i in list)
+                        foreach (var satellite in group)
                         {
                             // Items are reused by position, and the group grows only when there
                             // are more satellites than items. This keeps the bound item objects in
@@ -222,16 +222,16 @@ namespace ElleLin.ViewModels
 
                             var dst = satGrp[satIndex];
 
-                            dst.Type = i.Type;
-                            dst.BarColor = i.BarColor;
-                            dst.Azimuth = i.Azimuth;
-                            dst.Elevation = i.Elevation;
-                            dst.Flags = i.Flags;
-                            dst.PRN = i.PRN;
-                            dst.SNR1 = i.SNR1;
-                            dst.SNR2 = i.SNR2;
-                            dst.SNR5 = i.SNR5;
-                            dst.CalculatedPosition = i.CalculatedPosition;
+                            dst.Type = satellite.Type;
+                            dst.BarColor = satellite.BarColor;
+                            dst.Azimuth = satellite.Azimuth;
+                            dst.Elevation = satellite.Elevation;
+                            dst.Flags = satellite.Flags;
+                            dst.PRN = satellite.PRN;
+                            dst.SNR1 = satellite.SNR1;
+                            dst.SNR2 = satellite.SNR2;
+                            dst.SNR5 = satellite.SNR5;
+                            dst.CalculatedPosition = satellite.CalculatedPosition;
 
                             satIndex++;
                         }

@@ -60,16 +60,16 @@ namespace ElleLin.Views
             HelpListView = HelpList;
             ShortcutView = ShortCutMenu;
             HelpListView.ItemSelected += OnHelpItemSelected;
-            menuViewModel.PropertyChanged += OnSurveyMeasuringStateChanged;
+            menuViewModel.PropertyChanged += OnMenuViewModelPropertyChanged;
         }
 
         void OnHelpItemSelected(object sender, SelectedItemChangedEventArgs e)
         {
-            var SelectedItem = e.SelectedItemIndex;
+            var selectedIndex = e.SelectedItemIndex;
             // Index 2 is the third help row, the feedback entry; every other help row is ignored
             // here. The selection is not cleared, so tapping the same row again raises no new
             // event.
-            if (SelectedItem == 2)//feedback only
+            if (selectedIndex == 2)//feedback only
             {
                 var messenger = CrossMessaging.Current.EmailMessenger;
                 // When no mail client can send, the tap does nothing and gives no feedback to the
@@ -86,17 +86,17 @@ namespace ElleLin.Views
             }
         }
 
-        void OnSurveyMeasuringStateChanged(object sender, PropertyChangedEventArgs e)
+        void OnMenuViewModelPropertyChanged(object sender, PropertyChangedEventArgs e)
         {
             if (e.PropertyName == "OnCurrentInstrumentChanged")
             {
                 // The view model reports an instrument change under this property name; the row
                 // colours have no binding of their own, so they are set here with the lists.
-                SetUtitilitiesState(((MenuFlyoutViewModel)BindingContext).IsConnected == true);
+                SetUtilitiesState(menuViewModel.IsConnected == true);
             }
         }
 
-        void SetUtitilitiesState(bool state)
+        void SetUtilitiesState(bool state)
         {
             // The colour is set before the dispatch; the shortcut and utility labels bind to
             // connectMenuItemsClr, so Gray marks them active and LightGray greyed out.

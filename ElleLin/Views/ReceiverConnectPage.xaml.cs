@@ -100,9 +100,9 @@ namespace ElleLin.Views
                 receiverManager.IsAutoConnectRunning &&
                 !_receiverMgrViewModel.CurrentInstrumentInfo.IsInstrumentConnected)
             {
-                var paired = new ConnectAlertPage(
+                var alert = new ConnectAlertPage(
                     _receiverMgrViewModel.CurrentInstrumentInfo.Name);
-                await Instance.PushAsync(paired, true);
+                await Instance.PushAsync(alert, true);
             }
         }
 

@@ -19,8 +19,8 @@ namespace ElleLin.Views
             _deleteFilesViewModel = BindingContext as DeleteFilesViewModel;
             
             CurInstrumentView.IsVisible =
-                (((ReceiverFilesViewModel) BindingContext).CurrentInstrumentInfo != null)
-                && ((ReceiverFilesViewModel) BindingContext).CurrentInstrumentInfo.IsInstrumentConnected;
+                (_deleteFilesViewModel.CurrentInstrumentInfo != null)
+                && _deleteFilesViewModel.CurrentInstrumentInfo.IsInstrumentConnected;
         }
 
         protected override void OnAppearing()

@@ -73,8 +73,7 @@ namespace ElleLin.Views
         /// <param name="e"></param>
         async void Receiver_ItemSelected(object sender, ItemTappedEventArgs e)
         {
-            var item = e.Item;
-            var tapInstrument = item as InstrumentInfo;
+            var tapInstrument = e.Item as InstrumentInfo;
 
 
             if (tapInstrument == null)

@@ -77,7 +77,7 @@ namespace ElleLin.Views
 
             var header = new Label
             {
-                Text = (string)((IMarkupExtension)new TranslateExtension { Text = headerKey }).ProvideValue(null)
+                Text = (string)new TranslateExtension { Text = headerKey }.ProvideValue(null)
             };
             stack.Children.Add(header);
 

@@ -19,8 +19,8 @@ namespace ElleLin.Views
 			this.SetValue (BindableObject.BindingContextProperty, new SkyPlotViewModel());
 
 			// Sky view tab
-			var satellites = new ContentPage();
-			satellites.Title = Translate ("skyplot");
+			var skyTab = new ContentPage();
+			skyTab.Title = Translate ("skyplot");
 			var StackLayoutSky = new StackLayout();
 			// Total SkyView Circle
 			var satsky = new Circle();
@@ -57,33 +57,33 @@ namespace ElleLin.Views
 			// Legend
 			var SatelliteLegendGrid = CreateLegendGrid (new Thickness (40, 10, 40, 0));
 			StackLayoutSky.Children.Add (SatelliteLegendGrid);
-			satellites.Content = StackLayoutSky;
-			this.Children.Add (satellites);
+			skyTab.Content = StackLayoutSky;
+			this.Children.Add (skyTab);
 
 			// Satellite groups tab
-			var sat2 = new ContentPage();
-			sat2.Title = Translate ("satellite_status");
+			var groupsTab = new ContentPage();
+			groupsTab.Title = Translate ("satellite_status");
 			var satScroll = new ScrollView();
-			var satUsed = new StackLayout();
-			satUsed.SetBinding (BindableLayout.ItemsSourceProperty, new Binding ("SatelliteGroups"));
+			var groupList = new StackLayout();
+			groupList.SetBinding (BindableLayout.ItemsSourceProperty, new Binding ("SatelliteGroups"));
 			var templateLoader = new SatelliteGroupTemplate();
-			var repeaterTmplSat = new DataTemplate (templateLoader.LoadDataTemplate);
+			var groupTemplate = new DataTemplate (templateLoader.LoadDataTemplate);
 			templateLoader.parentValues = new object[] {
-				repeaterTmplSat,
-				satUsed,
+				groupTemplate,
+				groupList,
 				satScroll,
-				sat2,
+				groupsTab,
 				this,
 			};
 			templateLoader.root = this;
-			BindableLayout.SetItemTemplate (satUsed, repeaterTmplSat);
-			satScroll.Content = satUsed;
-			sat2.Content = satScroll;
-			this.Children.Add (sat2);
+			BindableLayout.SetItemTemplate (groupList, groupTemplate);
+			satScroll.Content = groupList;
+			groupsTab.Content = satScroll;
+			this.Children.Add (groupsTab);
 
 			// Signal to noise tab
-			var satSnr = new ContentPage();
-			satSnr.Title = Translate ("satellite_snr");
+			var snrTab = new ContentPage();
+			snrTab.Title = Translate ("satellite_snr");
 			var GridSatData = new Grid();
 			GridSatData.RowDefinitions.Add (new RowDefinition () { Height = GridLength.Auto });
 			GridSatData.RowDefinitions.Add (new RowDefinition () { Height = GridLength.Star });
@@ -94,19 +94,19 @@ namespace ElleLin.Views
 			TitleDataSnrHeaderLabel.Style = (Style)GetResource ("FrameTitle");
 			GridSatData.Children.Add (TitleDataSnrHeaderLabel);
 			// create plotview and bind it
-			var sat = new OxyPlot.Xamarin.Forms.PlotView();
-			sat.SetValue (Grid.RowProperty, 1);
-			sat.VerticalOptions = LayoutOptions.Fill;
-			sat.HorizontalOptions = LayoutOptions.Fill;
-			sat.SetBinding (OxyPlot.Xamarin.Forms.PlotView.ModelProperty, new Binding ("PlotModel"));
-			sat.IsEnabled = false;
-			GridSatData.Children.Add (sat);
+			var plotView = new OxyPlot.Xamarin.Forms.PlotView();
+			plotView.SetValue (Grid.RowProperty, 1);
+			plotView.VerticalOptions = LayoutOptions.Fill;
+			plotView.HorizontalOptions = LayoutOptions.Fill;
+			plotView.SetBinding (OxyPlot.Xamarin.Forms.PlotView.ModelProperty, new Binding ("PlotModel"));
+			plotView.IsEnabled = false;
+			GridSatData.Children.Add (plotView);
 			//  Grid Legend
 			var SatelliteSnrLegendGrid = CreateLegendGrid (new Thickness (40, 10, 40, 10));
 			SatelliteSnrLegendGrid.SetValue (Grid.RowProperty, 2);
 			GridSatData.Children.Add (SatelliteSnrLegendGrid);
-			satSnr.Content = GridSatData;
-			this.Children.Add (satSnr);
+			snrTab.Content = GridSatData;
+			this.Children.Add (snrTab);
 		}
 
 		/// <summary>

@@ -80,9 +80,7 @@ namespace ElleLin.Views
             // Add new items
             if (e.NewItems != null)
             {
-                IList items = e.NewItems;
-
-                AddItems(items);
+                AddItems(e.NewItems);
             }
         }
 
@@ -112,7 +110,7 @@ namespace ElleLin.Views
 
                         Circle circleBg = new Circle
                         {
-                            Size = 30,
+                            Size = Models.SatelliteStatus.MarkerSize,
                             HorizontalOptions = LayoutOptions.Center,
                             VerticalOptions = LayoutOptions.Center,
                             BackgroundColor = Color.Black
