@@ -384,7 +384,7 @@ namespace AndroidHost
                     Add("[" + button.Text + "]", () => button.SendClicked());
                     return;
                 case ImageButton imageButton:
-                    Add("[" + ImageName(imageButton.Source, imageButton) + "]", () => ((IButtonController)imageButton).SendClicked());
+                    Add("[" + ImageName(imageButton.Source, imageButton) + "]", () => imageButton.SendClicked());
                     return;
                 case Image image:
                     var overlay = OverlayTap(image);

@@ -129,7 +129,7 @@ namespace Xamarin.Forms.Platform.Android
             object renderer = null;
             var type = Registrar.Registered.GetHandlerTypeForObject(element);
             if (type != null && typeof(IVisualElementRenderer).IsAssignableFrom(type))
-                renderer = Activator.CreateInstance(type, (Context)Host.CurrentActivity);
+                renderer = Activator.CreateInstance(type, Host.CurrentActivity);
             Attached.Add(element, renderer ?? new object());
             IsPlatformEnabled.SetValue(element, true);
             (renderer as IVisualElementRenderer)?.SetElement(element);
@@ -158,7 +158,7 @@ namespace Xamarin.Forms.Platform.Android
                 Host.FocusedEntry = null;
                 Host.KeyboardUp = false;
             }
-            ((IVisualElementController)entry).SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, focus);
+            entry.SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, focus);
         }
 
         /// <summary>The pages on screen: the main page chain (flyout included), then the popups.</summary>
