@@ -337,8 +337,8 @@ namespace Trimble.Ssi.Driver.CarpoBased.Driver.RSeries.Android
         {
             var list = new List<ISatellite>();
             string path = Path.Combine(folder, "satellites.txt");
-            var text = File.Exists(path) ? File.ReadAllLines(path) : new string[0];
-            foreach (var line in text)
+            var lines = File.Exists(path) ? File.ReadAllLines(path) : new string[0];
+            foreach (var line in lines)
             {
                 var parts = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
                 if (parts.Length < 8)
